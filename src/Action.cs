@@ -1,0 +1,23 @@
+using System;
+
+namespace ExcruciatingGuitarVoyage
+{
+    /// <summary>
+    /// An action entry: the offering object, its display text, an optional key, and a name.
+    /// </summary>
+    class Action
+    {
+        public GameObject m_obj;
+        public String m_str;
+        public String m_key;
+        public String m_name;
+
+        public Action(GameObject o, String s, String key, String name)
+        {
+            m_obj = o;
+            m_str = s;
+            m_key = key;
+            m_name = name;
+        }
+    }
+}
