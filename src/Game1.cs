@@ -125,6 +125,7 @@ namespace ExcruciatingGuitarVoyage
 			ComponentBuilder.registerBuilder("delayed_destroy_on_trigger", new Builder<ComponentDelayedDestroyOnTrigger>());
 			ComponentBuilder.registerBuilder("alpha", new Builder<ComponentAlpha>());
 			ComponentBuilder.registerBuilder("lever", new Builder<ComponentLever>());
+			ComponentBuilder.registerBuilder("valve", new Builder<ComponentValve>());
 			ComponentBuilder.registerBuilder("action_user", new Builder<ComponentActionUser>());
 			ComponentBuilder.registerBuilder("color_on_trigger", new Builder<ComponentColorOnTrigger>());
 			ComponentBuilder.registerBuilder("run_script_on_trigger", new Builder<ComponentRunScriptOnTrigger>());
