@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using ExcruciatingGuitarVoyage;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Menu, play, pause, level change and saves, driven by keys through the states as Game1 joins them.
+    /// The save files the game writes in its per-user folder are removed before and after each test.
+    /// </summary>
+    public class MenuTests : IDisposable
+    {
+        static readonly string s_saves = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game");
+
+        public MenuTests()
+        {
+            Clean();
+        }
+
+        public void Dispose()
+        {
+            Clean();
+            Keyboard.Clear();
+        }
+
+        static void Clean()
+        {
+            foreach (string f in new[] { "egv0.dat", "egv1.dat", "egv_set.dat" })
+            {
+                if (File.Exists(Path.Combine(s_saves, f)))
+                {
+                    File.Delete(Path.Combine(s_saves, f));
+                }
+            }
+        }
+
+        static void Press(TestGame g, Keys k)
+        {
+            Keyboard.SetKeyDown(k, true);
+            g.Step(1 / 60.0f);
+            Keyboard.SetKeyDown(k, false);
+            g.Step(1 / 60.0f);
+        }
+
+        // Holding Down for four frames moves a MenuTool one enabled item down.
+        static void Down(TestGame g, int items)
+        {
+            for (int i = 0; i < items; i++)
+            {
+                Keyboard.SetKeyDown(Keys.Down, true);
+                for (int f = 0; f < 4; f++)
+                {
+                    g.Step(1 / 60.0f);
+                }
+                Keyboard.SetKeyDown(Keys.Down, false);
+                g.Step(1 / 60.0f);
+            }
+        }
+
+        [Fact]
+        public void NewGamePlaysPausesKeepsDetailAcrossRestartAndQuits()
+        {
+            bool lowDetail;
+            using (TestGame g = new TestGame())
+            {
+                CurrentGameInfo info = g.Resource.getCurrentGameInfo();
+                g.States.start("main_menu");
+                Press(g, Keys.Enter);
+                Assert.Equal("game", g.CurrentState);
+                Assert.Equal(CurrentGameInfo.startLevel, info.getLevelName());
+                Assert.True(info.m_running && info.m_rendering);
+
+                Press(g, Keys.Escape);
+                Assert.Equal("pause", g.CurrentState);
+                Assert.False(info.m_running);
+                lowDetail = g.Resource.getPostProcess().isLowDetail();
+                Down(g, 1);
+                Press(g, Keys.Enter);
+                Assert.NotEqual(lowDetail, g.Resource.getPostProcess().isLowDetail());
+                Down(g, 1);
+                Press(g, Keys.Enter);
+                Assert.Equal("main_menu", g.CurrentState);
+            }
+
+            using (TestGame g = new TestGame())
+            {
+                // The detail setting read at start-up takes effect with the first frame drawn.
+                g.Step(1 / 60.0f);
+                Assert.NotEqual(lowDetail, g.Resource.getPostProcess().isLowDetail());
+                // New game saved the first chapter, so the menu walks New game, Chapter 1, Unlock, Quit.
+                g.States.start("main_menu");
+                Down(g, 3);
+                Press(g, Keys.Enter);
+                Assert.True(TestGame.Exiting);
+            }
+        }
+
+        [Fact]
+        public void ChangeLevelAutosavesAndTheMenuContinuesFromThatSave()
+        {
+            string start = CurrentGameInfo.startLevel;
+            CurrentGameInfo.startLevel = "Content\\Scenes\\menu_start.scene";
+            try
+            {
+                using (TestGame g = new TestGame())
+                {
+                    CurrentGameInfo info = g.Resource.getCurrentGameInfo();
+                    g.States.start("main_menu");
+                    // menu_start's script changes to menu_next (saved as post 1), whose script ends the game.
+                    Press(g, Keys.Enter);
+                    g.Run(0.1f);
+                    Assert.Equal("main_menu", g.CurrentState);
+                    Assert.Equal("Menu test chapter", g.Resource.getTitle("1"));
+
+                    info.setLevelName("");
+                    Down(g, 2);
+                    Press(g, Keys.Enter);
+                    Assert.Equal("game", g.CurrentState);
+                    Assert.Equal("Content\\Scenes\\menu_next.scene", info.getLevelName());
+                    g.Run(0.1f);
+                    Assert.Equal("main_menu", g.CurrentState);
+                }
+            }
+            finally
+            {
+                CurrentGameInfo.startLevel = start;
+            }
+        }
+    }
+}
