@@ -1,0 +1,89 @@
+using System.Reflection;
+using ExcruciatingGuitarVoyage;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Characters animated through ComponentAnimate as objects build it, with the test's own character file.
+    /// </summary>
+    public class AnimationTests
+    {
+        const string Walker = "<o><component type='position' x='0' y='0'/><component type='animate' filename='Data\\anim_walker.xml' start_animation='walk'/></o>";
+
+        static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        static Vector3 Body(ComponentAnimate anim)
+        {
+            return anim.getAnimationTransform("body").getPosition();
+        }
+
+        [Fact]
+        public void CharacterIsSharedAndPlaysItsAnimations()
+        {
+            using (TestGame game = new TestGame())
+            {
+                game.States.start("game");
+                ComponentAnimate anim = (ComponentAnimate)game.Add(Walker).getComponent("animate");
+                ComponentAnimate other = (ComponentAnimate)game.Add(Walker).getComponent("animate");
+                Assert.Same(Field<VectorCharacter>(anim, "m_character"), Field<VectorCharacter>(other, "m_character"));
+                Assert.Same(Field<VectorCharacter>(anim, "m_character"), game.Resource.getVectorCharacterResource().getCharacter("Data\\anim_walker.xml"));
+                Animator animator = Field<Animator>(anim, "m_animationState");
+                Assert.True(animator.getCurrentState("body").m_enabled);
+                Assert.False(animator.getCurrentState("hat").m_enabled);
+
+                // "walk" runs at 2 frames a second through x = 0, 4, 8 and blends from the last frame back to the first;
+                // reaching frame 1 plays its cue at the object's position.
+                game.Step(0.25f);
+                Assert.Equal(2, Body(anim).X);
+                anim.setAnimation("walk");
+                game.Step(0.25f);
+                Assert.Equal(4, Body(anim).X);
+                game.Step(0.5f);
+                Assert.Equal(8, Body(anim).X);
+                game.Step(0.25f);
+                Assert.Equal(4, Body(anim).X);
+                anim.resetAnimation("walk");
+                Assert.Equal(0, Body(anim).X);
+                game.Step(0.25f);
+                Assert.Equal(2, Body(anim).X);
+
+                // "wave" does not loop and holds its last frame.
+                anim.setAnimation("wave");
+                game.Step(2);
+                Assert.Equal(new Vector3(0, 6, 0), Body(anim));
+
+                // "run" is speed-linked: it advances by the body's speed (5 here) times its own.
+                anim.setAnimation("run");
+                anim.setBodyVelocity(new Vector2(3, 4));
+                game.Step(0.1f);
+                Assert.Equal(5, Body(anim).X, 3);
+            }
+        }
+
+        [Fact]
+        public void PartColourIsOverriddenAndReset()
+        {
+            using (TestGame game = new TestGame())
+            {
+                ComponentAnimate anim = (ComponentAnimate)game.Add(Walker).getComponent("animate");
+                Animator animator = Field<Animator>(anim, "m_animationState");
+                anim.overridePartColor("body", Color.Red);
+                anim.overridePartColor("hat", Color.Blue);
+                Assert.True(animator.getCurrentState("body").m_overrideColor);
+                Assert.Equal(Color.Red, animator.getCurrentState("body").m_color);
+
+                anim.resetPartColor("body");
+                Assert.False(animator.getCurrentState("body").m_overrideColor);
+                Assert.True(animator.getCurrentState("hat").m_overrideColor);
+                anim.resetColor();
+                Assert.False(animator.getCurrentState("hat").m_overrideColor);
+            }
+        }
+    }
+}
