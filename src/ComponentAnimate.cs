@@ -110,8 +110,8 @@ namespace ExcruciatingGuitarVoyage
 
         public void explode()
         {
-            // Needs at least one particle_system component in the scene.
-            ComponentParticleManager pm = (ComponentParticleManager)getGameResource().getGameObjectManager().getComponentsByComponentName("particle_system")[0];
+            // Needs at least one particle_manager component in the scene.
+            ComponentParticleManager pm = (ComponentParticleManager)getGameResource().getGameObjectManager().getComponentsByComponentName("particle_manager")[0];
 
             RenderScene scene = getGameResource().getRenderScene();
             Camera cam = scene.getCamera();

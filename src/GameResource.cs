@@ -15,6 +15,10 @@ namespace ExcruciatingGuitarVoyage
 	/// </summary>
 	class GameResource
 	{
+        /// <summary>
+        /// The light map draws on the light pass.
+        /// </summary>
+        public enum RenderLayers { eLevel_layer = 5 }
 		private ContentManager m_contentManager;
         private GraphicsDevice m_graphicsDevice;
 

@@ -214,7 +214,7 @@ namespace ExcruciatingGuitarVoyage
             foreach (Vector3 p_ in m_points)
             {
                 Vector3 transP = Vector3.Transform(p_, translation);
-                if (whichCorner == VectorCharacter.Corners.minCorner)
+                if (whichCorner == VectorCharacter.Corners.MinCorner)
                 {
                     if (transP.X < p.X)
                     {

@@ -13,6 +13,11 @@ namespace ExcruciatingGuitarVoyage
     /// </summary>
     class RenderScene
     {
+        /// <summary>
+        /// Named pass and font indices: the action prompts draw on the overlay pass in font 0.
+        /// </summary>
+        public static class eRenderBucket { public const int eActionUser = 6; }
+        public static class eRenderFont { public const int eDefault = 0; }
         public static int s_maxCameras = 3;
         private List<RenderPass> m_renderList = new List<RenderPass>();
         private Camera[] c = new Camera[s_maxCameras];

@@ -155,7 +155,7 @@ namespace ExcruciatingGuitarVoyage
                 Vector3 point1 = join.m_shape1.m_shape.getNamedPoint(join.m_vert1, transform2 * join.m_shape1.m_transform * transform);
                 Vector3 point2 = join.m_shape2.m_shape.getNamedPoint(join.m_vert2, transform3 * join.m_shape2.m_transform * transform);
 
-                cpm.addParticle(new Vector2(point1.X, point1.Y), new Vector2(point2.X, point2.Y), 3, 1, cpm.getRandVelocity(maxVel), cpm.getRandAngularVelocity(maxAngularVel), color);
+                cpm.addParticle(new Vector2(point1.X, point1.Y), new Vector2(point2.X, point2.Y), 3, 1, cpm.getRandVelocity(maxVel), cpm.getRandAngularVelocity(maxAngularVel), color, null, Vector2.Zero);
             }
         }
         

@@ -1,0 +1,10 @@
+namespace ExcruciatingGuitarVoyage
+{
+    /// <summary>
+    /// The counterpart of MessageTrigger; carries no data.
+    /// </summary>
+    class MessageUntrigger : Message
+    {
+
+    }
+}

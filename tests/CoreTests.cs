@@ -1,0 +1,65 @@
+using ExcruciatingGuitarVoyage;
+using Microsoft.Xna.Framework;
+using Xunit;
+
+namespace Tests
+{
+    public class CoreTests
+    {
+        [Fact]
+        public void BuiltComponentReceivesMessages()
+        {
+            using (TestGame game = new TestGame())
+            {
+                GameObject obj = game.Add("<thing><component type=\"position\" x=\"1\" y=\"2\"/></thing>");
+                ComponentPosition pos = (ComponentPosition)obj.getComponent("position");
+                Assert.Equal(new Vector3(1, 2, 0), pos.getPosition());
+
+                obj.sendMessage(new MessageTeleport(new Vector3(5, 6, 0), 0));
+                Assert.Equal(new Vector3(5, 6, 0), pos.getPosition());
+
+                // The reset is passed on through the root object the base class keeps.
+                obj.sendMessage(new MessageReset());
+                Assert.Equal(new Vector3(1, 2, 0), pos.getPosition());
+            }
+        }
+
+        [Fact]
+        public void ScriptStepsAdvanceJumpAndYield()
+        {
+            GlobalScriptVariables.clear();
+            Script script = new Script("core_steps.script", null, null);
+
+            // One-shot steps run on in the same frame, the jump skips core_b, the wait yields.
+            Assert.True(script.run(0.1f));
+            Assert.Equal(1, GlobalScriptVariables.getValueI("core_a"));
+            Assert.Equal(0, GlobalScriptVariables.getValueI("core_b"));
+            Assert.Equal(0, GlobalScriptVariables.getValueI("core_c"));
+
+            // The wait ends but still hands the frame back; the next call runs on from after it.
+            Assert.True(script.run(0.5f));
+            Assert.Equal(0, GlobalScriptVariables.getValueI("core_c"));
+            Assert.True(script.run(0.1f));
+            Assert.Equal(1, GlobalScriptVariables.getValueI("core_c"));
+
+            // The jump back reaches the wait again, which holds its full time afresh.
+            Assert.True(script.run(0.3f));
+            Assert.True(script.run(0.2f));
+            Assert.Equal(1, GlobalScriptVariables.getValueI("core_c"));
+            Assert.False(script.run(0.1f));
+            Assert.Equal(2, GlobalScriptVariables.getValueI("core_c"));
+            Assert.Equal(1, GlobalScriptVariables.getValueI("core_a"));
+        }
+
+        [Fact]
+        public void StateMachineMovesOnTransition()
+        {
+            using (TestGame game = new TestGame())
+            {
+                Assert.Equal("splasher", game.CurrentState);
+                game.Run(20, 0.25f);
+                Assert.Equal("ww_login", game.CurrentState);
+            }
+        }
+    }
+}
