@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Specialized;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using AccountServer;
+using ExcruciatingGuitarVoyage;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Login and sign-up screens against the account-server stand-in, driven by keys through the states as
+    /// Game1 joins them. The saved login is removed before and after each test.
+    /// </summary>
+    public class AccountTests : IDisposable
+    {
+        static readonly string s_savedLogin = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game", "egv_login.dat");
+        Server m_server = new Server(0);
+
+        public AccountTests()
+        {
+            File.Delete(s_savedLogin);
+            m_server.start();
+            PelveNor.s_server = "http://127.0.0.1:" + m_server.Port + "/";
+        }
+
+        public void Dispose()
+        {
+            m_server.stop();
+            File.Delete(s_savedLogin);
+            Keyboard.Clear();
+        }
+
+        static void Press(TestGame g, Keys k, int times = 1)
+        {
+            for (int i = 0; i < times; i++)
+            {
+                Keyboard.SetKeyDown(k, true);
+                g.Step(1 / 60.0f);
+                Keyboard.SetKeyDown(k, false);
+                g.Step(1 / 60.0f);
+            }
+        }
+
+        static void Type(TestGame g, string text)
+        {
+            foreach (char c in text)
+            {
+                if (c == '@')
+                {
+                    Keyboard.SetKeyDown(Keys.LeftShift, true);
+                    Press(g, Keys.D2);
+                    Keyboard.SetKeyDown(Keys.LeftShift, false);
+                }
+                else
+                {
+                    Press(g, c == '.' ? Keys.OemPeriod : (Keys)char.ToUpperInvariant(c));
+                }
+            }
+        }
+
+        // Steps frames until the request in flight is answered and the state has acted on the answer.
+        static void Answer(TestGame g)
+        {
+            string state = g.CurrentState;
+            for (int i = 0; i < 1000 && g.CurrentState == state && g.Resource.getPelveNor().isBusy(); i++)
+            {
+                Thread.Sleep(5);
+                g.Step(1 / 60.0f);
+            }
+            if (g.CurrentState == state)
+            {
+                g.Step(1 / 60.0f);
+            }
+        }
+
+        static string Error(TestGame g)
+        {
+            object state = typeof(StateManager).GetField("m_currentState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(g.States);
+            return (string)state.GetType().GetField("m_errorMessage", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(state);
+        }
+
+        [Fact]
+        public void CreateScreenCreatesAnAccountRefusesBadOnesAndCancels()
+        {
+            using (TestGame g = new TestGame())
+            {
+                g.States.start("ww_login");
+                Press(g, Keys.Down, 3);
+                Press(g, Keys.Enter);
+                Assert.Equal("ww_create", g.CurrentState);
+
+                Type(g, "bob");
+                Press(g, Keys.Down);
+                Type(g, "secret");
+                Press(g, Keys.Down);
+                Type(g, "bob@x");
+                Press(g, Keys.Down);
+                Press(g, Keys.Enter);
+                Answer(g);
+                Assert.Equal("Could not create account: Invalid email address", Error(g));
+
+                Press(g, Keys.Up);
+                Type(g, ".com");
+                Press(g, Keys.Down);
+                Press(g, Keys.Enter);
+                Answer(g);
+                Assert.Equal("initial_load", g.CurrentState);
+                // initial_load sends its id for the account just created.
+                while (g.Resource.getPelveNor().isBusy())
+                {
+                    Thread.Sleep(5);
+                }
+                Assert.Equal(new[] { "GAME_ID_PLACEHOLDER" }, m_server.getIds("bob"));
+
+                // The create screen keeps bob's fields, so creating again is refused.
+                g.States.start("ww_login");
+                Press(g, Keys.Down, 3);
+                Press(g, Keys.Enter);
+                Press(g, Keys.Down, 3);
+                Press(g, Keys.Enter);
+                Answer(g);
+                Assert.Equal("Could not create account: Username already in use", Error(g));
+
+                Press(g, Keys.Up, 3);
+                Press(g, Keys.Back, 3);
+                Press(g, Keys.Down, 3);
+                Press(g, Keys.Enter);
+                Answer(g);
+                Assert.Equal("Could not create account - unknown error.", Error(g));
+
+                Press(g, Keys.Down);
+                Press(g, Keys.Enter);
+                Assert.Equal("ww_login", g.CurrentState);
+            }
+        }
+
+        [Fact]
+        public void LoginGoesOnWithTheRightPasswordAndOffersTheSavedLoginNextTime()
+        {
+            using (TestGame g = new TestGame())
+            {
+                NameValueCollection form = new NameValueCollection { { "user", "ann" }, { "hash", PelveNor.HashString("pw1") }, { "email", "ann@x.com" } };
+                Assert.Equal(0, g.Resource.getPelveNor().post("create", form));
+
+                g.States.start("ww_login");
+                Type(g, "ann");
+                Press(g, Keys.Down);
+                Type(g, "wrong");
+                Press(g, Keys.Down);
+                Press(g, Keys.Enter);
+                Answer(g);
+                Assert.Equal("Could not log in: Wrong username or password", Error(g));
+                Assert.False(File.Exists(s_savedLogin));
+
+                Press(g, Keys.Up);
+                Press(g, Keys.Back, 5);
+                Type(g, "pw1");
+                Press(g, Keys.Down);
+                Press(g, Keys.Enter);
+                Answer(g);
+                Assert.Equal("initial_load", g.CurrentState);
+            }
+
+            // Next start: the boxes hold the saved name and hash, so Login alone goes on.
+            using (TestGame g = new TestGame())
+            {
+                g.States.start("ww_login");
+                Press(g, Keys.Down, 2);
+                Press(g, Keys.Enter);
+                Answer(g);
+                Assert.Equal("initial_load", g.CurrentState);
+            }
+        }
+
+        [Fact]
+        public void HashStringIsLowerHexMd5OfUtf8()
+        {
+            Assert.Equal("be50e8478cf24ff3595bc7307fb91b50", PelveNor.HashString("h\u00e9llo"));
+        }
+    }
+}
