@@ -1,0 +1,148 @@
+using System;
+using System.IO;
+using ExcruciatingGuitarVoyage;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Characters in a level of their own (Content\Scenes\chars_level.scene): ground with a ladder up
+    /// to a platform, the player at 0, a fire area and a torch to its left, and a character with a
+    /// node to walk to on the right.
+    /// </summary>
+    public class CharacterTests
+    {
+        static TestGame StartLevel()
+        {
+            Keyboard.Clear();
+            GlobalScriptVariables.clear();
+            TestGame game = new TestGame();
+            // As a level load does.
+            ComponentTalkable.m_mainSlotQueue.Clear();
+            game.Resource.getGameObjectManager().loadScene("Content\\Scenes\\chars_level.scene");
+            game.Resource.getCurrentGameInfo().m_running = true;
+            ((ComponentHumanPlayer)Component(game, "chars_player", "human_player")).setControlling("chars_player");
+            return game;
+        }
+
+        static GameComponent Component(TestGame game, string tag, string type)
+        {
+            return game.Resource.getGameObjectManager().getObjectByTagName(tag).getComponent(type);
+        }
+
+        static Vector3 Pos(TestGame game, string tag)
+        {
+            return ((ComponentPosition)Component(game, tag, "position")).getPosition();
+        }
+
+        static void Hold(TestGame game, Keys key, float seconds)
+        {
+            Keyboard.SetKeyDown(key, true);
+            game.Run(seconds);
+            Keyboard.SetKeyDown(key, false);
+            game.Step(1.0f / 60.0f);
+        }
+
+        [Fact]
+        public void PlayerWalksTurnsJumpsOnlyWhenStandingAndClimbsALadder()
+        {
+            using (TestGame game = StartLevel())
+            {
+                ComponentAnimate anim = (ComponentAnimate)Component(game, "chars_player", "animate");
+
+                // Space pressed while still falling does nothing; the player lands on the ground.
+                Hold(game, Keys.Space, 0.5f);
+                float ground = Pos(game, "chars_player").Y;
+                Assert.InRange(ground, -1.0f, -0.8f);
+
+                // Pressed when standing, it jumps, and the player comes back down.
+                Hold(game, Keys.Space, 0.2f);
+                Assert.True(Pos(game, "chars_player").Y < ground - 1);
+                game.Run(1.0f);
+                Assert.InRange(Pos(game, "chars_player").Y, -1.0f, -0.7f);
+
+                Hold(game, Keys.Left, 0.4f);
+                Assert.True(Pos(game, "chars_player").X < -1.5f);
+                Assert.True(anim.isFlipped());
+
+                // Right to the ladder, up it to the top, and off it on to the platform.
+                Hold(game, Keys.Right, 2.3f);
+                Assert.False(anim.isFlipped());
+                Assert.InRange(Pos(game, "chars_player").X, 9.0f, 10.0f);
+                Hold(game, Keys.Up, 2.5f);
+                Assert.InRange(Pos(game, "chars_player").Y, -11.0f, -10.6f);
+                Hold(game, Keys.Right, 1.0f);
+                game.Run(0.5f);
+                Assert.True(Pos(game, "chars_player").X > 12);
+                Assert.InRange(Pos(game, "chars_player").Y, -11.0f, -10.6f);
+            }
+        }
+
+        [Fact]
+        public void ScriptWalksACharacterToANodeThenItSpeaksForTheLineDelay()
+        {
+            using (TestGame game = StartLevel())
+            {
+                game.Resource.getLanguage().addLanguage("Data\\chars_language.xml");
+                ComponentAIWalk walk = (ComponentAIWalk)Component(game, "chars_npc", "ai_walk");
+                ComponentTalkable talk = (ComponentTalkable)Component(game, "chars_npc", "talkable");
+                game.Resource.getScriptManager().queueScript("chars_walk_talk.script", null);
+
+                game.Run(0.5f);
+                Assert.True(walk.isWalking());
+                Assert.InRange(Pos(game, "chars_npc").X, 31, 35);
+
+                // The walk ends at the node (6 units at 5 per second), then the 1.5 s line shows
+                // in the main slot while the script waits.
+                game.Run(1.5f);
+                Assert.False(walk.isWalking());
+                Assert.InRange(Pos(game, "chars_npc").X, 36, 36.5f);
+                Assert.True(talk.isTalking());
+                Assert.Single(ComponentTalkable.m_mainSlotQueue);
+                Assert.Equal(0, GlobalScriptVariables.getValueI("chars_done"));
+
+                game.Run(1.0f);
+                Assert.False(talk.isTalking());
+                Assert.Empty(ComponentTalkable.m_mainSlotQueue);
+                Assert.Equal(1, GlobalScriptVariables.getValueI("chars_done"));
+
+                // The skip control (Back) ends a line before its delay.
+                talk.speak("chars_hello");
+                game.Step(1.0f / 60.0f);
+                Assert.True(talk.isTalking());
+                Hold(game, Keys.Back, 1.0f / 60.0f);
+                Assert.False(talk.isTalking());
+            }
+        }
+
+        [Fact]
+        public void FireAreaSetsThePlayerOnFireUntilItsTimeAndThePlayerLightsATorch()
+        {
+            using (TestGame game = StartLevel())
+            {
+                ComponentEnvironmentalEffect effect = (ComponentEnvironmentalEffect)Component(game, "chars_player", "environmental_effect");
+                game.Run(0.2f);
+                Assert.True(effect.isNormal());
+
+                // Into the fire area: on fire, which is what hides the action prompts.
+                Hold(game, Keys.Left, 1.2f);
+                Assert.False(effect.isNormal());
+
+                // Staying in the area does not renew it: it ends after the player's 1 s.
+                game.Run(1.2f);
+                Assert.True(effect.isNormal());
+
+                // Out and back in, then on to the torch while burning. The torch lights by spawning
+                // the game's fire object, content this checkout lacks, so lighting shows as that load.
+                Hold(game, Keys.Right, 0.4f);
+                Keyboard.SetKeyDown(Keys.Left, true);
+                Exception e = Record.Exception(() => game.Run(1.5f));
+                Keyboard.Clear();
+                Assert.IsAssignableFrom<IOException>(e);
+                Assert.Contains("Object_fire.object", e.Message);
+            }
+        }
+    }
+}
