@@ -16,7 +16,7 @@ namespace Tests
     /// </summary>
     public class AccountTests : IDisposable
     {
-        static readonly string s_savedLogin = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game", "egv_login.dat");
+        static readonly string s_savedLogin = Path.Combine(TestGame.SaveFolder, "egv_login.dat");
         Server m_server = new Server(0);
 
         public AccountTests()

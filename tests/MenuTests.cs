@@ -12,7 +12,7 @@ namespace Tests
     /// </summary>
     public class MenuTests : IDisposable
     {
-        static readonly string s_saves = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game");
+        static readonly string s_saves = TestGame.SaveFolder;
 
         public MenuTests()
         {

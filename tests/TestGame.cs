@@ -21,6 +21,16 @@ namespace Tests
         static TestGame()
         {
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            // Saves and settings go to a folder of the test run, not the user's own.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "userdata"));
+        }
+
+        /// <summary>
+        /// Where the game's SaveSystem keeps its files during tests.
+        /// </summary>
+        public static string SaveFolder
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game"); }
         }
 
         public TestGame()
