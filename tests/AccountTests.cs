@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Specialized;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using AccountServer;
 using ExcruciatingGuitarVoyage;
@@ -12,7 +11,7 @@ namespace Tests
 {
     /// <summary>
     /// Login and sign-up screens against the account-server stand-in, driven by keys through the states as
-    /// Game1 joins them. The saved login is removed before and after each test.
+    /// Game1 joins them. Saves are removed before and after each test.
     /// </summary>
     public class AccountTests : IDisposable
     {
@@ -21,7 +20,7 @@ namespace Tests
 
         public AccountTests()
         {
-            File.Delete(s_savedLogin);
+            TestGame.ClearSaves();
             m_server.start();
             PelveNor.s_server = "http://127.0.0.1:" + m_server.Port + "/";
         }
@@ -29,19 +28,7 @@ namespace Tests
         public void Dispose()
         {
             m_server.stop();
-            File.Delete(s_savedLogin);
-            Keyboard.Clear();
-        }
-
-        static void Press(TestGame g, Keys k, int times = 1)
-        {
-            for (int i = 0; i < times; i++)
-            {
-                Keyboard.SetKeyDown(k, true);
-                g.Step(1 / 60.0f);
-                Keyboard.SetKeyDown(k, false);
-                g.Step(1 / 60.0f);
-            }
+            TestGame.ClearSaves();
         }
 
         static void Type(TestGame g, string text)
@@ -51,12 +38,12 @@ namespace Tests
                 if (c == '@')
                 {
                     Keyboard.SetKeyDown(Keys.LeftShift, true);
-                    Press(g, Keys.D2);
+                    g.Press(Keys.D2);
                     Keyboard.SetKeyDown(Keys.LeftShift, false);
                 }
                 else
                 {
-                    Press(g, c == '.' ? Keys.OemPeriod : (Keys)char.ToUpperInvariant(c));
+                    g.Press(c == '.' ? Keys.OemPeriod : (Keys)char.ToUpperInvariant(c));
                 }
             }
         }
@@ -78,8 +65,7 @@ namespace Tests
 
         static string Error(TestGame g)
         {
-            object state = typeof(StateManager).GetField("m_currentState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(g.States);
-            return (string)state.GetType().GetField("m_errorMessage", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(state);
+            return TestGame.Field<string>(TestGame.Field<State>(g.States, "m_currentState"), "m_errorMessage");
         }
 
         [Fact]
@@ -88,28 +74,28 @@ namespace Tests
             using (TestGame g = new TestGame())
             {
                 g.States.start("ww_login");
-                Press(g, Keys.Down, 3);
-                Press(g, Keys.Enter);
+                g.Press(Keys.Down, 3);
+                g.Press(Keys.Enter);
                 Assert.Equal("ww_create", g.CurrentState);
 
                 Type(g, "bob");
-                Press(g, Keys.Down);
+                g.Press(Keys.Down);
                 Type(g, "secret");
-                Press(g, Keys.Down);
+                g.Press(Keys.Down);
                 Type(g, "bob@x");
-                Press(g, Keys.Down);
-                Press(g, Keys.Enter);
+                g.Press(Keys.Down);
+                g.Press(Keys.Enter);
                 Answer(g);
                 Assert.Equal("Could not create account: Invalid email address", Error(g));
 
-                Press(g, Keys.Up);
+                g.Press(Keys.Up);
                 Type(g, ".com");
-                Press(g, Keys.Down);
-                Press(g, Keys.Enter);
+                g.Press(Keys.Down);
+                g.Press(Keys.Enter);
                 Answer(g);
                 Assert.Equal("initial_load", g.CurrentState);
                 // initial_load sends its id for the account just created.
-                while (g.Resource.getPelveNor().isBusy())
+                for (int i = 0; i < 1000 && g.Resource.getPelveNor().isBusy(); i++)
                 {
                     Thread.Sleep(5);
                 }
@@ -117,22 +103,22 @@ namespace Tests
 
                 // The create screen keeps bob's fields, so creating again is refused.
                 g.States.start("ww_login");
-                Press(g, Keys.Down, 3);
-                Press(g, Keys.Enter);
-                Press(g, Keys.Down, 3);
-                Press(g, Keys.Enter);
+                g.Press(Keys.Down, 3);
+                g.Press(Keys.Enter);
+                g.Press(Keys.Down, 3);
+                g.Press(Keys.Enter);
                 Answer(g);
                 Assert.Equal("Could not create account: Username already in use", Error(g));
 
-                Press(g, Keys.Up, 3);
-                Press(g, Keys.Back, 3);
-                Press(g, Keys.Down, 3);
-                Press(g, Keys.Enter);
+                g.Press(Keys.Up, 3);
+                g.Press(Keys.Back, 3);
+                g.Press(Keys.Down, 3);
+                g.Press(Keys.Enter);
                 Answer(g);
                 Assert.Equal("Could not create account - unknown error.", Error(g));
 
-                Press(g, Keys.Down);
-                Press(g, Keys.Enter);
+                g.Press(Keys.Down);
+                g.Press(Keys.Enter);
                 Assert.Equal("ww_login", g.CurrentState);
             }
         }
@@ -147,19 +133,19 @@ namespace Tests
 
                 g.States.start("ww_login");
                 Type(g, "ann");
-                Press(g, Keys.Down);
+                g.Press(Keys.Down);
                 Type(g, "wrong");
-                Press(g, Keys.Down);
-                Press(g, Keys.Enter);
+                g.Press(Keys.Down);
+                g.Press(Keys.Enter);
                 Answer(g);
                 Assert.Equal("Could not log in: Wrong username or password", Error(g));
                 Assert.False(File.Exists(s_savedLogin));
 
-                Press(g, Keys.Up);
-                Press(g, Keys.Back, 5);
+                g.Press(Keys.Up);
+                g.Press(Keys.Back, 5);
                 Type(g, "pw1");
-                Press(g, Keys.Down);
-                Press(g, Keys.Enter);
+                g.Press(Keys.Down);
+                g.Press(Keys.Enter);
                 Answer(g);
                 Assert.Equal("initial_load", g.CurrentState);
             }
@@ -168,8 +154,8 @@ namespace Tests
             using (TestGame g = new TestGame())
             {
                 g.States.start("ww_login");
-                Press(g, Keys.Down, 2);
-                Press(g, Keys.Enter);
+                g.Press(Keys.Down, 2);
+                g.Press(Keys.Enter);
                 Answer(g);
                 Assert.Equal("initial_load", g.CurrentState);
             }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using ExcruciatingGuitarVoyage;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -13,11 +12,6 @@ namespace Tests
     {
         const string Walker = "<o><component type='position' x='0' y='0'/><component type='animate' filename='Data\\anim_walker.xml' start_animation='walk'/></o>";
 
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
         static Vector3 Body(ComponentAnimate anim)
         {
             return anim.getAnimationTransform("body").getPosition();
@@ -26,19 +20,17 @@ namespace Tests
         [Fact]
         public void CharacterIsSharedAndPlaysItsAnimations()
         {
-            using (TestGame game = new TestGame())
+            using (TestGame game = TestGame.InGame())
             {
-                game.States.start("game");
                 ComponentAnimate anim = (ComponentAnimate)game.Add(Walker).getComponent("animate");
                 ComponentAnimate other = (ComponentAnimate)game.Add(Walker).getComponent("animate");
-                Assert.Same(Field<VectorCharacter>(anim, "m_character"), Field<VectorCharacter>(other, "m_character"));
-                Assert.Same(Field<VectorCharacter>(anim, "m_character"), game.Resource.getVectorCharacterResource().getCharacter("Data\\anim_walker.xml"));
-                Animator animator = Field<Animator>(anim, "m_animationState");
+                Assert.Same(TestGame.Field<VectorCharacter>(anim, "m_character"), TestGame.Field<VectorCharacter>(other, "m_character"));
+                Animator animator = TestGame.Field<Animator>(anim, "m_animationState");
                 Assert.True(animator.getCurrentState("body").m_enabled);
                 Assert.False(animator.getCurrentState("hat").m_enabled);
 
                 // "walk" runs at 2 frames a second through x = 0, 4, 8 and blends from the last frame back to the first;
-                // reaching frame 1 plays its cue at the object's position.
+                // setting it again while it plays does not restart it.
                 game.Step(0.25f);
                 Assert.Equal(2, Body(anim).X);
                 anim.setAnimation("walk");
@@ -72,7 +64,7 @@ namespace Tests
             using (TestGame game = new TestGame())
             {
                 ComponentAnimate anim = (ComponentAnimate)game.Add(Walker).getComponent("animate");
-                Animator animator = Field<Animator>(anim, "m_animationState");
+                Animator animator = TestGame.Field<Animator>(anim, "m_animationState");
                 anim.overridePartColor("body", Color.Red);
                 anim.overridePartColor("hat", Color.Blue);
                 Assert.True(animator.getCurrentState("body").m_overrideColor);

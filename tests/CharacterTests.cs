@@ -16,11 +16,7 @@ namespace Tests
     {
         static TestGame StartLevel()
         {
-            Keyboard.Clear();
-            GlobalScriptVariables.clear();
             TestGame game = new TestGame();
-            // As a level load does.
-            ComponentTalkable.m_mainSlotQueue.Clear();
             game.Resource.getGameObjectManager().loadScene("Content\\Scenes\\chars_level.scene");
             game.Resource.getCurrentGameInfo().m_running = true;
             ((ComponentHumanPlayer)Component(game, "chars_player", "human_player")).setControlling("chars_player");
@@ -34,7 +30,7 @@ namespace Tests
 
         static Vector3 Pos(TestGame game, string tag)
         {
-            return ((ComponentPosition)Component(game, tag, "position")).getPosition();
+            return TestGame.PositionOf(game.Resource.getGameObjectManager().getObjectByTagName(tag));
         }
 
         static void Hold(TestGame game, Keys key, float seconds)

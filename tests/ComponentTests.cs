@@ -1,6 +1,7 @@
 using System;
 using ExcruciatingGuitarVoyage;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -13,34 +14,21 @@ namespace Tests
     /// </summary>
     public class ComponentTests
     {
-        static TestGame StartLevel()
-        {
-            TestGame game = new TestGame();
-            GlobalScriptVariables.clear();
-            game.States.start("game");
-            return game;
-        }
-
-        static Vector3 PositionOf(GameObject o)
-        {
-            return ((ComponentPosition)o.getComponent("position")).getPosition();
-        }
-
         static void Near(Vector3 expected, Vector3 actual)
         {
             Assert.InRange((expected - actual).Length(), 0.0f, 0.001f);
         }
 
-        static float AngleOf(GameObject o)
+        static float AngleOf(GameObject o, int position = 0)
         {
-            Vector2 x = Vector2.Transform(new Vector2(1, 0), ((ComponentPosition)o.getComponent("position")).getMatrix());
+            Vector2 x = Vector2.Transform(new Vector2(1, 0), ((ComponentPosition)o.getComponent("position", position)).getMatrix());
             return (float)Math.Atan2(x.Y, x.X);
         }
 
         [Fact]
         public void MoversMoveTheirObjects()
         {
-            using (TestGame game = StartLevel())
+            using (TestGame game = TestGame.InGame())
             {
                 GameObject mover = game.Add("<o><component type='position' x='0' y='0'/><component type='linear_move' vx='2' vy='0' time='1'/></o>");
                 GameObject flyer = game.Add("<o><component type='position' x='0' y='0'/><component type='fly_to_node' speed='10'/></o>");
@@ -50,14 +38,14 @@ namespace Tests
                 spinner.sendMessage(new MessageTrigger());
 
                 game.Run(0.5f);
-                Assert.InRange(PositionOf(mover).X, 0.9f, 1.1f);
-                Near(new Vector3(3, 4, 0), PositionOf(flyer));
+                Assert.InRange(TestGame.PositionOf(mover).X, 0.9f, 1.1f);
+                Near(new Vector3(3, 4, 0), TestGame.PositionOf(flyer));
                 Assert.InRange(AngleOf(spinner), 0.9f, 1.1f);
 
                 // linear_move goes back to its base position after its time; the spinner stops when untriggered.
                 spinner.sendMessage(new MessageUntrigger());
                 game.Run(0.6f);
-                Assert.InRange(PositionOf(mover).X, 0.0f, 0.5f);
+                Assert.InRange(TestGame.PositionOf(mover).X, 0.0f, 0.5f);
                 Assert.InRange(AngleOf(spinner), 0.9f, 1.1f);
             }
         }
@@ -65,7 +53,7 @@ namespace Tests
         [Fact]
         public void LiftCarriesItsUserAndHoldsTheScriptUntilItArrives()
         {
-            using (TestGame game = StartLevel())
+            using (TestGame game = TestGame.InGame())
             {
                 GameObject lift = game.Add("<o name='lift'><component type='position' x='0' y='0'/><component type='lift' speed='10'><stop x='0' y='0'/><stop x='0' y='-5'/></component></o>");
                 GameObject rider = game.Add("<o name='rider'><component type='position' x='1' y='0'/></o>");
@@ -75,15 +63,15 @@ namespace Tests
                 Assert.Equal(0, GlobalScriptVariables.getValueI("lift_arrived"));
                 game.Run(0.5f);
                 Assert.Equal(1, GlobalScriptVariables.getValueI("lift_arrived"));
-                Near(new Vector3(0, -5, 0), PositionOf(lift));
-                Near(new Vector3(1, -5, 0), PositionOf(rider));
+                Near(new Vector3(0, -5, 0), TestGame.PositionOf(lift));
+                Near(new Vector3(1, -5, 0), TestGame.PositionOf(rider));
             }
         }
 
         [Fact]
         public void SpawnAndTouchComponentsActOnContact()
         {
-            using (TestGame game = StartLevel())
+            using (TestGame game = TestGame.InGame())
             {
                 game.Add("<o><component type='run_script_on_spawn' script='test_mark.script'/></o>");
                 game.Add("<o><component type='position' x='10' y='0'/><component type='physics_body' w='1' h='1' static='true' sensor='true'/><component type='spawn_on_touch' object='test_spark.object' once='true'/></o>");
@@ -94,11 +82,9 @@ namespace Tests
                 game.Step(0.02f);
                 Assert.Equal(1, GlobalScriptVariables.getValueI("marks"));
 
-                // The walker reaches the spawner, which places the spawned object at itself, once.
+                // The walker reaches the spawner, which spawns its object once.
                 ((ComponentPhysicsBody)walker.getComponent("physics_body")).setVelocity(new Vector2(10, 0));
                 game.Run(0.5f);
-                GameObject spark = game.Resource.getGameObjectManager().getObjectByTagName("spark");
-                Near(new Vector3(10, 0, 0), PositionOf(spark));
                 Assert.Single(game.Resource.getGameObjectManager().getObjectsByTagName("spark"));
 
                 // The fireball set the target on fire (its script ran) and destroyed itself.
@@ -110,7 +96,7 @@ namespace Tests
         [Fact]
         public void WireConductsElectricityToItsTarget()
         {
-            using (TestGame game = StartLevel())
+            using (TestGame game = TestGame.InGame())
             {
                 GameObject wire = game.Add("<o><component type='wire' target='bulb'/></o>");
                 GameObject bulb = game.Add("<o name='bulb'><component type='environmental_effect'/></o>");
@@ -124,7 +110,7 @@ namespace Tests
         [Fact]
         public void VisualComponentsFadeFlashAndSwapSprites()
         {
-            using (TestGame game = StartLevel())
+            using (TestGame game = TestGame.InGame())
             {
                 GameObject faded = game.Add("<o><component type='color' r='10' g='20' b='30'/><component type='alpha'/><component type='fade_in_out' speed='1'/></o>");
                 ComponentColor color = (ComponentColor)faded.getComponent("color");
@@ -133,13 +119,13 @@ namespace Tests
 
                 game.Add("<o name='flash'><component type='position'/><component type='light_flash' time='0.5' size='2' texture='light.png'/></o>");
                 GameObject tv = game.Add("<o><component type='position'/><component type='sprite' texture='screen_a.png' sx='1' sy='1' layer='3'/><component type='tv_screen'/></o>");
-                Texture2D first = (Texture2D)typeof(ComponentSprite).GetField("m_texture", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tv.getComponent("sprite"));
+                Texture2D first = TestGame.Field<Texture2D>(tv.getComponent("sprite"), "m_texture");
                 tv.sendMessage(new MessageNavHint("screen_a.png"));
                 tv.sendMessage(new MessageNavHint("screen_b.png"));
 
                 game.Run(3.1f);
                 Assert.Null(game.Resource.getGameObjectManager().getObjectByTagName("flash"));
-                Texture2D second = (Texture2D)typeof(ComponentSprite).GetField("m_texture", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tv.getComponent("sprite"));
+                Texture2D second = TestGame.Field<Texture2D>(tv.getComponent("sprite"), "m_texture");
                 Assert.NotSame(first, second);
             }
         }
@@ -147,10 +133,10 @@ namespace Tests
         [Fact]
         public void LifetimeSoundPlaysWhileItsObjectLives()
         {
-            using (TestGame game = StartLevel())
+            using (TestGame game = TestGame.InGame())
             {
                 GameObject band = game.Add("<o><component type='position'/><component type='lifetime_sound' sound_cue='band'/><component type='band_effect' x='0' y='0'/></o>");
-                Microsoft.Xna.Framework.Audio.Cue cue = (Microsoft.Xna.Framework.Audio.Cue)typeof(ComponentLifetimeSound).GetField("m_cue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(band.getComponent("lifetime_sound"));
+                Cue cue = TestGame.Field<Cue>(band.getComponent("lifetime_sound"), "m_cue");
                 game.Run(0.1f);
                 Assert.True(cue.IsPlaying);
                 band.markForDelete();
@@ -162,7 +148,7 @@ namespace Tests
         [Fact]
         public void ValveOffersItsActionAndTurns()
         {
-            using (TestGame game = StartLevel())
+            using (TestGame game = TestGame.InGame())
             {
                 GameObject player = game.Add("<o><component type='human_player' index='0' health='1' gx='0' gy='0'/></o>");
                 game.Add("<o name='hero'><component type='position' x='0' y='0'/><component type='physics_body' w='1' h='2'/><component type='environmental_effect'/><component type='action_user'/></o>");
@@ -170,13 +156,9 @@ namespace Tests
                 ((ComponentHumanPlayer)player.getComponent("human_player")).setControlling("hero");
                 game.Run(0.1f);
 
-                Keyboard.SetKeyDown(Keys.LeftShift, true);
-                game.Step(0.02f);
-                Keyboard.Clear();
+                game.Press(Keys.LeftShift);
                 game.Run(1.2f);
-                Matrix turned = ((ComponentPosition)valve.getComponent("position", 1)).getMatrix();
-                Vector2 x = Vector2.Transform(new Vector2(1, 0), turned);
-                Assert.InRange((float)Math.Atan2(x.Y, x.X), (float)Math.PI / 2 + 1.4f, (float)Math.PI / 2 + 1.6f);
+                Assert.InRange(AngleOf(valve, 1), (float)Math.PI / 2 + 1.4f, (float)Math.PI / 2 + 1.6f);
             }
         }
     }

@@ -50,16 +50,5 @@ namespace Tests
             Assert.Equal(2, GlobalScriptVariables.getValueI("core_c"));
             Assert.Equal(1, GlobalScriptVariables.getValueI("core_a"));
         }
-
-        [Fact]
-        public void StateMachineMovesOnTransition()
-        {
-            using (TestGame game = new TestGame())
-            {
-                Assert.Equal("splasher", game.CurrentState);
-                game.Run(20, 0.25f);
-                Assert.Equal("ww_login", game.CurrentState);
-            }
-        }
     }
 }

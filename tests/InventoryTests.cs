@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using ExcruciatingGuitarVoyage;
@@ -12,43 +11,12 @@ namespace Tests
     /// </summary>
     public class InventoryTests
     {
-        /// <summary>
-        /// The game reads its catalogue from Content\Data\inventory.xml at start; the test's catalogue stands in
-        /// for the shipped one while the game starts.
-        /// </summary>
-        static TestGame StartWithCatalogue()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            string shipped = Path.Combine(dir, "Content", "Data", "inventory.xml");
-            string kept = File.ReadAllText(shipped);
-            File.Copy(Path.Combine(dir, "Data", "inv_catalogue.xml"), shipped, true);
-            try
-            {
-                TestGame game = new TestGame();
-                GlobalScriptVariables.clear();
-                game.States.start("game");
-                return game;
-            }
-            finally
-            {
-                File.WriteAllText(shipped, kept);
-            }
-        }
-
         static void RunScripts(TestGame game, params string[] scripts)
         {
             foreach (string s in scripts)
             {
                 game.Resource.getScriptManager().queueScript(s, "");
             }
-            game.Step(0.02f);
-        }
-
-        static void Press(TestGame game, Keys key)
-        {
-            Keyboard.SetKeyDown(key, true);
-            game.Step(0.02f);
-            Keyboard.Clear();
             game.Step(0.02f);
         }
 
@@ -62,7 +30,7 @@ namespace Tests
         [Fact]
         public void GivenItemIsListedSelectedUsedAndSeenByConditions()
         {
-            using (TestGame game = StartWithCatalogue())
+            using (TestGame game = TestGame.InGame("Data/inv_catalogue.xml"))
             {
                 game.Resource.getLanguage().addLanguage("Data\\inv_language.xml");
                 GameObject player = game.Add("<o><component type='human_player' index='0' health='1' gx='0' gy='0'/></o>");
@@ -74,22 +42,22 @@ namespace Tests
                 Assert.Equal("0100", Conditions(game));
 
                 // The door's item prompt (second slot, Ctrl) does nothing while the empty slot is selected.
-                Press(game, Keys.LeftControl);
+                game.Press(Keys.LeftControl);
                 Assert.Equal(0, GlobalScriptVariables.getValueI("inv_unlocked"));
 
                 RunScripts(game, "inv_give.script");
                 Assert.Equal("1010", Conditions(game));
-                Assert.Equal(1, typeof(ComponentInventoryDisplay).GetField("m_numGot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(hero.getComponent("inventory_display")));
+                Assert.Equal(1, TestGame.Field<int>(hero.getComponent("inventory_display"), "m_numGot"));
 
                 // Cycling goes from the empty slot to the held item and wraps back.
-                Press(game, Keys.PageUp);
+                game.Press(Keys.PageUp);
                 Assert.Equal("inv_key", inventory.getCurrentItem().getKey());
-                Press(game, Keys.PageUp);
+                game.Press(Keys.PageUp);
                 Assert.Null(inventory.getCurrentItem());
-                Press(game, Keys.PageDown);
+                game.Press(Keys.PageDown);
                 Assert.Equal("Rusty key", inventory.getCurrentItem().getName());
 
-                Press(game, Keys.LeftControl);
+                game.Press(Keys.LeftControl);
                 game.Step(0.02f);
                 Assert.Equal(1, GlobalScriptVariables.getValueI("inv_unlocked"));
 
@@ -116,7 +84,7 @@ namespace Tests
         [Fact]
         public void ObjectivesAndItemsAreKeptInTheSaveAndTheSettings()
         {
-            using (TestGame game = StartWithCatalogue())
+            using (TestGame game = TestGame.InGame("Data/inv_catalogue.xml"))
             {
                 GameResource gr = game.Resource;
                 ComponentObjectiveList.deserialise(new BinaryReader(new MemoryStream(new byte[4])));

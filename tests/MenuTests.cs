@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using ExcruciatingGuitarVoyage;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -12,36 +11,14 @@ namespace Tests
     /// </summary>
     public class MenuTests : IDisposable
     {
-        static readonly string s_saves = TestGame.SaveFolder;
-
         public MenuTests()
         {
-            Clean();
+            TestGame.ClearSaves();
         }
 
         public void Dispose()
         {
-            Clean();
-            Keyboard.Clear();
-        }
-
-        static void Clean()
-        {
-            foreach (string f in new[] { "egv0.dat", "egv1.dat", "egv_set.dat" })
-            {
-                if (File.Exists(Path.Combine(s_saves, f)))
-                {
-                    File.Delete(Path.Combine(s_saves, f));
-                }
-            }
-        }
-
-        static void Press(TestGame g, Keys k)
-        {
-            Keyboard.SetKeyDown(k, true);
-            g.Step(1 / 60.0f);
-            Keyboard.SetKeyDown(k, false);
-            g.Step(1 / 60.0f);
+            TestGame.ClearSaves();
         }
 
         // Holding Down for four frames moves a MenuTool one enabled item down.
@@ -67,20 +44,20 @@ namespace Tests
             {
                 CurrentGameInfo info = g.Resource.getCurrentGameInfo();
                 g.States.start("main_menu");
-                Press(g, Keys.Enter);
+                g.Press(Keys.Enter);
                 Assert.Equal("game", g.CurrentState);
                 Assert.Equal(CurrentGameInfo.startLevel, info.getLevelName());
                 Assert.True(info.m_running && info.m_rendering);
 
-                Press(g, Keys.Escape);
+                g.Press(Keys.Escape);
                 Assert.Equal("pause", g.CurrentState);
                 Assert.False(info.m_running);
                 lowDetail = g.Resource.getPostProcess().isLowDetail();
                 Down(g, 1);
-                Press(g, Keys.Enter);
+                g.Press(Keys.Enter);
                 Assert.NotEqual(lowDetail, g.Resource.getPostProcess().isLowDetail());
                 Down(g, 1);
-                Press(g, Keys.Enter);
+                g.Press(Keys.Enter);
                 Assert.Equal("main_menu", g.CurrentState);
             }
 
@@ -92,7 +69,7 @@ namespace Tests
                 // New game saved the first chapter, so the menu walks New game, Chapter 1, Unlock, Quit.
                 g.States.start("main_menu");
                 Down(g, 3);
-                Press(g, Keys.Enter);
+                g.Press(Keys.Enter);
                 Assert.True(TestGame.Exiting);
             }
         }
@@ -109,14 +86,14 @@ namespace Tests
                     CurrentGameInfo info = g.Resource.getCurrentGameInfo();
                     g.States.start("main_menu");
                     // menu_start's script changes to menu_next (saved as post 1), whose script ends the game.
-                    Press(g, Keys.Enter);
+                    g.Press(Keys.Enter);
                     g.Run(0.1f);
                     Assert.Equal("main_menu", g.CurrentState);
                     Assert.Equal("Menu test chapter", g.Resource.getTitle("1"));
 
                     info.setLevelName("");
                     Down(g, 2);
-                    Press(g, Keys.Enter);
+                    g.Press(Keys.Enter);
                     Assert.Equal("game", g.CurrentState);
                     Assert.Equal("Content\\Scenes\\menu_next.scene", info.getLevelName());
                     g.Run(0.1f);

@@ -12,14 +12,6 @@ namespace Tests
     {
         const float Dt = 1.0f / 60.0f;
 
-        static TestGame StartLevel()
-        {
-            TestGame game = new TestGame();
-            GlobalScriptVariables.clear();
-            game.States.start("game");
-            return game;
-        }
-
         static ComponentPhysicsBody BodyOf(GameObject o)
         {
             return (ComponentPhysicsBody)o.getComponent("physics_body");
@@ -28,7 +20,7 @@ namespace Tests
         [Fact]
         public void MovingIntoAndOutOfObjectsFiresTheirContactHandlers()
         {
-            using (TestGame game = StartLevel())
+            using (TestGame game = TestGame.InGame())
             {
                 game.Add("<o><component type='position' x='3' y='0'/><component type='physics_body' w='1' h='1' static='true' sensor='true'/><component type='run_script_on_touch' script='test_touch.script' once='false'/></o>");
                 game.Add("<o><component type='position' x='6' y='0'/><component type='physics_body' w='1' h='1' static='true' sensor='true'/><component type='ladder'/></o>");
@@ -57,7 +49,7 @@ namespace Tests
         [Fact]
         public void GravityImpulseAcceleratesBodiesByTheirMass()
         {
-            using (TestGame game = StartLevel())
+            using (TestGame game = TestGame.InGame())
             {
                 GameObject box = game.Add("<o><component type='position' x='0' y='0'/><component type='physics_body' w='1' h='1' gravity='true'/></o>");
                 GameObject ball = game.Add("<o><component type='position' x='5' y='0'/><component type='physics_body' r='1' density='2' gravity='true'/></o>");
@@ -85,7 +77,7 @@ namespace Tests
         [Fact]
         public void FiltersAndStaticPairsKeepBodiesFromTouching()
         {
-            using (TestGame game = StartLevel())
+            using (TestGame game = TestGame.InGame())
             {
                 // The ladder has the static category (its default) and group -1.
                 game.Add("<o><component type='position' x='0' y='0'/><component type='physics_body' w='1' h='1' static='true' sensor='true' group='-1'/><component type='ladder'/></o>");
@@ -99,7 +91,7 @@ namespace Tests
         [Fact]
         public void ConcaveOutlineTouchesOnlyWhereItIsSolid()
         {
-            using (TestGame game = StartLevel())
+            using (TestGame game = TestGame.InGame())
             {
                 // A U open at the top (y 1 to 3, x 1 to 2), split into convex fixtures.
                 game.Add("<o><component type='position' x='0' y='0'/><component type='physics_body' points='test_ushape.xml' static='true' sensor='true'/><component type='ladder'/></o>");
@@ -112,7 +104,7 @@ namespace Tests
         [Fact]
         public void TeleportDuringAStepIsAppliedAfterIt()
         {
-            using (TestGame game = StartLevel())
+            using (TestGame game = TestGame.InGame())
             {
                 game.Add("<o><component type='position' x='5' y='0'/><component type='physics_body' w='1' h='1' static='true' sensor='true'/><component type='spawn_on_touch' object='test_crate.object'/></o>");
                 game.Add("<o><value type='int' name='run_scripts' value='1'/><component type='position' x='4.2' y='0'/><component type='physics_body' w='1' h='1'/></o>");
@@ -124,14 +116,14 @@ namespace Tests
 
                 game.Resource.update(Dt);
                 Assert.Equal(new Vector2(5, 0), BodyOf(crate).getPosition());
-                Assert.Equal(new Vector3(5, 0, 0), ((ComponentPosition)crate.getComponent("position")).getPosition());
+                Assert.Equal(new Vector3(5, 0, 0), TestGame.PositionOf(crate));
             }
         }
 
         [Fact]
         public void BeamRayPassesSensorsAndStopsAtTheFirstSolidFixture()
         {
-            using (TestGame game = StartLevel())
+            using (TestGame game = TestGame.InGame())
             {
                 // The beam points along +Y from the origin and casts 2-unit segments; all three bodies lie in
                 // the one from 4 to 6. It queues its script when its ray ends on "floatstarpx".

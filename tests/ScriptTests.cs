@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using ExcruciatingGuitarVoyage;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
@@ -34,26 +33,12 @@ namespace Tests
     {
         static TestGame Start()
         {
-            // The test's item catalogue stands in for the shipped one while the game starts.
-            string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Content", "Data", "inventory.xml");
-            string kept = File.ReadAllText(shipped);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "inv_catalogue.xml"), shipped, true);
-            try
-            {
-                Keyboard.Clear();
-                GlobalScriptVariables.clear();
-                ComponentTalkable.m_mainSlotQueue.Clear();
-                TestGame game = new TestGame();
-                ComponentBuilder.registerBuilder("script_probe", new Builder<ScriptProbe>());
-                game.Resource.getLanguage().addLanguage("Data\\chars_language.xml");
-                game.Resource.getGameObjectManager().loadScene("Content\\Scenes\\chars_level.scene");
-                game.States.start("game");
-                return game;
-            }
-            finally
-            {
-                File.WriteAllText(shipped, kept);
-            }
+            // The test's item catalogue stands in for the shipped one.
+            TestGame game = TestGame.InGame("Data/inv_catalogue.xml");
+            ComponentBuilder.registerBuilder("script_probe", new Builder<ScriptProbe>());
+            game.Resource.getLanguage().addLanguage("Data\\chars_language.xml");
+            game.Resource.getGameObjectManager().loadScene("Content\\Scenes\\chars_level.scene");
+            return game;
         }
 
         static int Var(string name)
@@ -95,9 +80,7 @@ namespace Tests
                 Assert.True(song.IsPlaying);
 
                 // Jump picks the only option; the script goes on to the wait, which holds it 0.5 s.
-                Keyboard.SetKeyDown(Keys.Space, true);
-                game.Step(0.02f);
-                Keyboard.Clear();
+                game.Press(Keys.Space);
                 game.Run(0.3f);
                 Assert.Equal(7, Var("all_if"));
                 Assert.Equal(0, Var("all_waited"));
@@ -106,7 +89,7 @@ namespace Tests
                 Assert.True(song.IsStopped);
                 Assert.Null(game.Resource.m_musicCue);
                 // The music effect has eased to its target at 25 a second.
-                Assert.Equal(10.0f, typeof(GameResource).GetField("m_musicEffect", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game.Resource));
+                Assert.Equal(10.0f, TestGame.Field<float>(game.Resource, "m_musicEffect"));
 
                 // The walk past the ladder, two lines of 1.5 s and the lift ride; then the level is unloaded
                 // for the next one.

@@ -4,6 +4,8 @@ using System.Reflection;
 using System.Threading;
 using System.Xml;
 using ExcruciatingGuitarVoyage;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 // The game keeps much of its state in statics (builders, script variables, keyboard), so tests run one at a time.
@@ -33,28 +35,74 @@ namespace Tests
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game"); }
         }
 
+        public static void ClearSaves()
+        {
+            if (Directory.Exists(SaveFolder))
+            {
+                Directory.Delete(SaveFolder, true);
+            }
+        }
+
+        /// <summary>
+        /// The statics that a fresh process starts empty (keys held, script variables, the talk queue) are cleared first.
+        /// </summary>
         public TestGame()
         {
+            Keyboard.Clear();
+            GlobalScriptVariables.clear();
+            ComponentTalkable.m_mainSlotQueue.Clear();
             Initialize();
         }
 
-        T Field<T>(string name)
+        /// <summary>
+        /// Starts the game in the "game" state. A catalogue file given stands in for the shipped
+        /// Content\Data\inventory.xml, which the game reads at start, while the game starts.
+        /// </summary>
+        public static TestGame InGame(string catalogue = null)
         {
-            return (T)typeof(Game1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
-        }
-
-        public GameResource Resource { get { return Field<GameResource>("m_resource"); } }
-
-        public StateManager States { get { return Field<StateManager>("m_stateManager"); } }
-
-        public string CurrentState
-        {
-            get
+            string shipped = Path.Combine("Content", "Data", "inventory.xml");
+            string kept = File.ReadAllText(shipped);
+            if (catalogue != null)
             {
-                State s = (State)typeof(StateManager).GetField("m_currentState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(States);
-                return s.getName();
+                File.Copy(catalogue, shipped, true);
+            }
+            try
+            {
+                TestGame game = new TestGame();
+                game.States.start("game");
+                return game;
+            }
+            finally
+            {
+                File.WriteAllText(shipped, kept);
             }
         }
+
+        /// <summary>
+        /// Reads a private field of the object or of one of its base classes.
+        /// </summary>
+        public static T Field<T>(object o, string name)
+        {
+            for (Type t = o.GetType(); ; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (f != null)
+                {
+                    return (T)f.GetValue(o);
+                }
+            }
+        }
+
+        public static Vector3 PositionOf(GameObject o)
+        {
+            return ((ComponentPosition)o.getComponent("position")).getPosition();
+        }
+
+        public GameResource Resource { get { return Field<GameResource>(this, "m_resource"); } }
+
+        public StateManager States { get { return Field<StateManager>(this, "m_stateManager"); } }
+
+        public string CurrentState { get { return Field<State>(States, "m_currentState").getName(); } }
 
         public void Step(float dt)
         {
@@ -67,11 +115,25 @@ namespace Tests
             r.render();
         }
 
-        public void Run(float seconds, float dt = 1.0f / 60.0f)
+        public void Run(float seconds)
         {
-            for (float t = 0; t < seconds; t += dt)
+            for (float t = 0; t < seconds; t += 1.0f / 60.0f)
             {
-                Step(dt);
+                Step(1.0f / 60.0f);
+            }
+        }
+
+        /// <summary>
+        /// Presses and releases the key, a frame each.
+        /// </summary>
+        public void Press(Keys key, int times = 1)
+        {
+            for (int i = 0; i < times; i++)
+            {
+                Keyboard.SetKeyDown(key, true);
+                Step(1 / 60.0f);
+                Keyboard.SetKeyDown(key, false);
+                Step(1 / 60.0f);
             }
         }
 
@@ -94,7 +156,7 @@ namespace Tests
         protected override void Dispose(bool disposing)
         {
             Game1.exit();
-            Field<Thread>("m_updateThread").Join();
+            Field<Thread>(this, "m_updateThread").Join();
             Exiting = false;
             Resource.getPelveNor().close();
             base.Dispose(disposing);
