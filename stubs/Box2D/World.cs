@@ -34,12 +34,11 @@ namespace Box2D.XNA
         }
 
         /// <summary>
-        /// The body's contacts go with it, without an end-contact.
+        /// As in Box2D, the touching contacts of a destroyed body are reported as ended.
         /// </summary>
         public void DestroyBody(Body b)
         {
             _bodies.Remove(b);
-            // As in Box2D, the touching contacts of a destroyed body are reported as ended.
             List<Contact> ended = _contacts.FindAll(c => c.GetFixtureA().GetBody() == b || c.GetFixtureB().GetBody() == b);
             _contacts.RemoveAll(ended.Contains);
             if (ContactListener != null)

@@ -5,8 +5,6 @@ namespace Microsoft.Xna.Framework.Content
 {
     public class ContentManager
     {
-        public ContentManager(IServiceProvider serviceProvider) { }
-
         public string RootDirectory { get; set; }
 
         public T Load<T>(string assetName)

@@ -14,7 +14,7 @@ namespace Microsoft.Xna.Framework
 
         internal GraphicsDeviceManager m_graphics;
         internal GameForm m_form;
-        private ContentManager m_content = new ContentManager(null);
+        private ContentManager m_content = new ContentManager();
         private bool m_exit;
 
         public ContentManager Content { get { return m_content; } }

@@ -31,7 +31,7 @@ namespace Microsoft.Xna.Framework
             {
                 if (m_device == null)
                 {
-                    m_device = new GraphicsDevice(GraphicsAdapter.DefaultAdapter, DeviceType.Hardware, IntPtr.Zero, new PresentationParameters());
+                    m_device = new GraphicsDevice();
                     ApplyChanges();
                 }
                 return m_device;
@@ -62,11 +62,6 @@ namespace Microsoft.Xna.Framework
 
     public class PreparingDeviceSettingsEventArgs : EventArgs
     {
-        public PreparingDeviceSettingsEventArgs(GraphicsDeviceInformation graphicsDeviceInformation)
-        {
-            GraphicsDeviceInformation = graphicsDeviceInformation;
-        }
-
         public GraphicsDeviceInformation GraphicsDeviceInformation { get; private set; }
     }
 }

@@ -6,7 +6,7 @@ namespace Microsoft.Xna.Framework.Graphics
     public enum BufferUsage { WriteOnly }
     public enum CullMode { None }
     public enum DepthFormat { Depth24Stencil8 }
-    public enum DeviceType { Hardware, Reference }
+    public enum DeviceType { Reference }
     public enum MultiSampleType { None }
     public enum PrimitiveType { TriangleList, TriangleStrip }
     public enum RenderTargetUsage { PreserveContents }

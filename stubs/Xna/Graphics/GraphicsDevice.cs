@@ -1,22 +1,31 @@
 // Part of the XNA 3.1 stand-in: the graphics device; it keeps the state it is given and draws nothing.
-using System;
+using System.Windows.Forms;
 
 namespace Microsoft.Xna.Framework.Graphics
 {
     public class GraphicsDevice
     {
-        private GraphicsAdapter m_adapter;
-        private PresentationParameters m_presentation;
+        private PresentationParameters m_presentation = new PresentationParameters();
         private RenderTarget2D m_target;
         internal GameForm m_window;
 
-        public GraphicsDevice(GraphicsAdapter adapter, DeviceType deviceType, IntPtr renderWindowHandle, PresentationParameters presentationParameters)
+        /// <summary>The primary screen's size; 1280x720 when there is no display to ask.</summary>
+        public DisplayMode DisplayMode
         {
-            m_adapter = adapter;
-            m_presentation = presentationParameters;
+            get
+            {
+                try
+                {
+                    System.Drawing.Rectangle r = Screen.PrimaryScreen.Bounds;
+                    return new DisplayMode(r.Width, r.Height);
+                }
+                catch
+                {
+                    return new DisplayMode(1280, 720);
+                }
+            }
         }
 
-        public DisplayMode DisplayMode { get { return m_adapter.CurrentDisplayMode; } }
         public PresentationParameters PresentationParameters { get { return m_presentation; } }
         public DepthStencilBuffer DepthStencilBuffer { get; set; }
         public IndexBuffer Indices { get; set; }

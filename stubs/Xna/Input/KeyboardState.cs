@@ -7,7 +7,7 @@ namespace Microsoft.Xna.Framework.Input
     {
         private Keys[] m_keys;
 
-        public KeyboardState(params Keys[] keys) { m_keys = (Keys[])keys.Clone(); }
+        public KeyboardState(params Keys[] keys) { m_keys = keys; }
 
         public bool IsKeyDown(Keys key) { return m_keys != null && Array.IndexOf(m_keys, key) >= 0; }
 

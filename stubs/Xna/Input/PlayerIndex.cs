@@ -1,5 +1,5 @@
-// Part of the XNA 3.1 stand-in: player index (root namespace, as in XNA).
+// Part of the XNA 3.1 stand-in: player index (root namespace, as in XNA); the game counts from 0 up to Four.
 namespace Microsoft.Xna.Framework
 {
-    public enum PlayerIndex { One = 0, Two = 1, Three = 2, Four = 3 }
+    public enum PlayerIndex { Four = 3 }
 }

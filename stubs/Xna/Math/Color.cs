@@ -3,7 +3,7 @@ using System;
 
 namespace Microsoft.Xna.Framework.Graphics
 {
-    public struct Color : IEquatable<Color>
+    public struct Color
     {
         public byte R { get; set; }
         public byte G { get; set; }
@@ -29,10 +29,6 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public Vector3 ToVector3() { return new Vector3(R / 255.0f, G / 255.0f, B / 255.0f); }
         public Vector4 ToVector4() { return new Vector4(R / 255.0f, G / 255.0f, B / 255.0f, A / 255.0f); }
-
-        public bool Equals(Color o) { return R == o.R && G == o.G && B == o.B && A == o.A; }
-        public override bool Equals(object o) { return o is Color && Equals((Color)o); }
-        public override int GetHashCode() { return (A << 24) | (R << 16) | (G << 8) | B; }
 
         static byte toByte(float v) { return (byte)Math.Round(Math.Max(0, Math.Min(1, v)) * 255); }
     }
