@@ -1,4 +1,3 @@
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 
 namespace ExcruciatingGuitarVoyage
@@ -27,7 +26,7 @@ namespace ExcruciatingGuitarVoyage
         public override void unregisterAll()
         {
             getGameResource().getUpdateManager().removeUpdatable(this);
-            if (m_cue != null && m_cue.IsPlaying)
+            if (m_cue.IsPlaying)
             {
                 m_cue.Stop(AudioStopOptions.AsAuthored);
             }

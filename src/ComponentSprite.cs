@@ -4,8 +4,8 @@ using Microsoft.Xna.Framework.Graphics;
 namespace ExcruciatingGuitarVoyage
 {
     /// <summary>
-    /// Draws one textured quad of size "sx" by "sy" at the object's position on its layer; the
-    /// texture can be swapped by name.
+    /// Draws one textured quad, "sx" and "sy" from its centre, at the object's position on its
+    /// layer; the texture can be swapped by name.
     /// </summary>
     class ComponentSprite : GameComponent, IGameRenderable
     {

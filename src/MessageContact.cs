@@ -21,6 +21,7 @@ namespace ExcruciatingGuitarVoyage
         {
             return m_other;
         }
+
         public bool hasImpulse()
         {
             return m_impulse;

@@ -6,13 +6,11 @@ namespace ExcruciatingGuitarVoyage
     class MessageRemoveAction : Message
     {
         private GameObject m_obj;
-        private string m_description;
         private string m_key;
 
         public MessageRemoveAction(GameObject obj, string description, string key)
         {
             m_obj = obj;
-            m_description = description;
             m_key = key;
         }
 

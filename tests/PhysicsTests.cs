@@ -8,6 +8,24 @@ namespace Tests
     /// <summary>
     /// Physics bodies built from object data, stepped by the game: contacts, deferred teleports and beam rays.
     /// </summary>
+    /// <summary>
+    /// Teleports whatever touches its object, from inside the contact handler.
+    /// </summary>
+    class TeleportOnTouch : GameComponent
+    {
+        public override void componentInitialise(string name, DataNode node, GameResource gameResource, GameObjectManager objectManager, GameObject gameObject)
+        {
+        }
+
+        public override void sendMessage(Message msg)
+        {
+            if (msg is MessageContact)
+            {
+                ((GameObject)((MessageContact)msg).getOther()).sendMessage(new MessageTeleport(new Vector3(-5, 0, 0), 0));
+            }
+        }
+    }
+
     public class PhysicsTests
     {
         const float Dt = 1.0f / 60.0f;
@@ -106,17 +124,17 @@ namespace Tests
         {
             using (TestGame game = TestGame.InGame())
             {
-                game.Add("<o><component type='position' x='5' y='0'/><component type='physics_body' w='1' h='1' static='true' sensor='true'/><component type='spawn_on_touch' object='test_crate.object'/></o>");
-                game.Add("<o><value type='int' name='run_scripts' value='1'/><component type='position' x='4.2' y='0'/><component type='physics_body' w='1' h='1'/></o>");
+                ComponentBuilder.registerBuilder("teleport_on_touch", new Builder<TeleportOnTouch>());
+                game.Add("<o><component type='position' x='5' y='0'/><component type='physics_body' w='1' h='1' static='true' sensor='true'/><component type='teleport_on_touch'/></o>");
+                GameObject walker = game.Add("<o><component type='position' x='4.2' y='0'/><component type='physics_body' w='1' h='1'/></o>");
 
-                // The spawner's contact handler adds the crate and teleports it while the world is locked.
+                // The pad's contact handler teleports the walker while the world is locked.
                 game.Resource.physUpdate(Dt);
-                GameObject crate = game.Resource.getGameObjectManager().getObjectByTagName("crate");
-                Assert.Equal(Vector2.Zero, BodyOf(crate).getPosition());
+                Assert.Equal(new Vector2(4.2f, 0), BodyOf(walker).getPosition());
 
                 game.Resource.update(Dt);
-                Assert.Equal(new Vector2(5, 0), BodyOf(crate).getPosition());
-                Assert.Equal(new Vector3(5, 0, 0), TestGame.PositionOf(crate));
+                Assert.Equal(new Vector2(-5, 0), BodyOf(walker).getPosition());
+                Assert.Equal(new Vector3(-5, 0, 0), TestGame.PositionOf(walker));
             }
         }
 
