@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using ExcruciatingGuitarVoyage;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -130,14 +129,14 @@ namespace Tests
                 game.Run(1.2f);
                 Assert.True(effect.isNormal());
 
-                // Out and back in, then on to the torch while burning. The torch lights by spawning
-                // the game's fire object, content this checkout lacks, so lighting shows as that load.
+                // Out and back in, then on to the torch while burning: the torch lights, adding a fire
+                // object above itself.
+                int before = game.Resource.getGameObjectManager().numObjects();
                 Hold(game, Keys.Right, 0.4f);
-                Keyboard.SetKeyDown(Keys.Left, true);
-                Exception e = Record.Exception(() => game.Run(1.5f));
-                Keyboard.Clear();
-                Assert.IsAssignableFrom<IOException>(e);
-                Assert.Contains("Object_fire.object", e.Message);
+                Hold(game, Keys.Left, 1.5f);
+                Assert.Equal(before + 1, game.Resource.getGameObjectManager().numObjects());
+                GameObject fire = game.Resource.getGameObjectManager().getObjectsByTypeName("fire")[0];
+                Assert.Equal(new Vector3(-9.5f, -2, 0), TestGame.PositionOf(fire));
             }
         }
     }
