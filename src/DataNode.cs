@@ -28,7 +28,7 @@ namespace ExcruciatingGuitarVoyage
             // file whose text hash differs from the stored one exits the game.
             if (GameProtection.s_hashes.ContainsKey(lower))
             {
-                using (FileStream binaryFile = new FileStream(lower, FileMode.Open, FileAccess.Read, FileShare.Read))
+                using (FileStream binaryFile = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.Read))
                 using (StreamReader stream = new StreamReader(binaryFile))
                 {
                     String contents = stream.ReadToEnd();

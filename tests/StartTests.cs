@@ -26,26 +26,19 @@ namespace Tests
         [Fact]
         public void ChangedCopyOfAListedScriptMakesTheGameExit()
         {
-            // DataNode reads the file by its given path and checks the lower-cased path against the table.
-            string[] paths = { "Content/scripts/test_script.script", "content/scripts/test_script.script" };
+            // The script is stored only where the game reads scripts; the table is keyed by the lower-cased path.
+            string path = "Content/scripts/test_script.script";
             using (TestGame game = new TestGame())
             {
                 try
                 {
-                    foreach (string p in paths)
-                    {
-                        Directory.CreateDirectory(Path.GetDirectoryName(p));
-                        File.WriteAllText(p, "<script><set_int variable='x' value='1'/></script>");
-                    }
+                    File.WriteAllText(path, "<script><set_int variable='x' value='1'/></script>");
                     game.Resource.getScriptManager().queueScript("test_script.script", "");
                     Assert.True(TestGame.Exiting);
                 }
                 finally
                 {
-                    foreach (string p in paths)
-                    {
-                        File.Delete(p);
-                    }
+                    File.Delete(path);
                 }
             }
         }
