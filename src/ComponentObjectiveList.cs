@@ -71,6 +71,11 @@ namespace ExcruciatingGuitarVoyage
             }
         }
 
+        public static void clear()
+        {
+            m_objectives.Clear();
+        }
+
         public static void serialise(BinaryWriter writer)
         {
             writer.Write(m_objectives.Count);

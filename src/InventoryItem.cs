@@ -60,6 +60,12 @@ namespace ExcruciatingGuitarVoyage
             }
         }
 
+        public void clear()
+        {
+            m_hasCurrently = false;
+            m_hasEverHad = false;
+        }
+
         public void serialise(BinaryWriter writer)
         {
             writer.Write(m_hasCurrently);

@@ -91,6 +91,18 @@ namespace ExcruciatingGuitarVoyage
             }
         }
 
+        /// <summary>
+        /// Forgets every item held or ever held, and the selection.
+        /// </summary>
+        public void clear()
+        {
+            foreach (InventoryItem ii in m_items)
+            {
+                ii.clear();
+            }
+            m_current = null;
+        }
+
         public void serialise(BinaryWriter writer)
         {
             writer.Write(m_items.Count);

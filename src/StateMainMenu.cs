@@ -65,6 +65,8 @@ namespace ExcruciatingGuitarVoyage
             {
                 m_gameResource.getCurrentGameInfo().clear();
                 GlobalScriptVariables.clear();
+                ComponentObjectiveList.clear();
+                m_gameResource.getInventory().clear();
                 // A new game is saved as the first chapter when its level loads.
                 m_gameResource.m_savePost = 0;
                 m_gameResource.m_saveTitle = "Chapter 1";

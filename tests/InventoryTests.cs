@@ -87,7 +87,7 @@ namespace Tests
             using (TestGame game = TestGame.InGame("Data/inv_catalogue.xml"))
             {
                 GameResource gr = game.Resource;
-                ComponentObjectiveList.deserialise(new BinaryReader(new MemoryStream(new byte[4])));
+                ComponentObjectiveList.clear();
                 game.Add("<o><component type='objective_list'/></o>");
                 RunScripts(game, "inv_give.script", "inv_objectives.script");
                 List<string> expected = new List<string> { "Find the map", "Open the door (done)" };

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using ExcruciatingGuitarVoyage;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -75,17 +76,19 @@ namespace Tests
         }
 
         [Fact]
-        public void ChangeLevelAutosavesAndTheMenuContinuesFromThatSave()
+        public void ChangeLevelAutosavesTheMenuContinuesFromThatSaveAndNewGameForgetsIt()
         {
             string start = CurrentGameInfo.startLevel;
             CurrentGameInfo.startLevel = "Content\\Scenes\\menu_start.scene";
             try
             {
-                using (TestGame g = new TestGame())
+                using (TestGame g = TestGame.InGame("Data/inv_catalogue.xml"))
                 {
                     CurrentGameInfo info = g.Resource.getCurrentGameInfo();
+                    InventoryManager inventory = g.Resource.getInventory();
                     g.States.start("main_menu");
-                    // menu_start's script changes to menu_next (saved as post 1), whose script ends the game.
+                    // menu_start's script changes to menu_next (saved as post 1), whose script gives an item,
+                    // adds an objective, sets a variable and ends the game.
                     g.Press(Keys.Enter);
                     g.Run(0.1f);
                     Assert.Equal("main_menu", g.CurrentState);
@@ -98,6 +101,19 @@ namespace Tests
                     Assert.Equal("Content\\Scenes\\menu_next.scene", info.getLevelName());
                     g.Run(0.1f);
                     Assert.Equal("main_menu", g.CurrentState);
+
+                    // New game forgets all of the game played before.
+                    inventory.cycle(1);
+                    Assert.NotNull(inventory.getCurrentItem());
+                    CurrentGameInfo.startLevel = start;
+                    g.Press(Keys.Enter);
+                    Assert.Equal(start, info.getLevelName());
+                    Assert.Empty(GlobalScriptVariables.getVars());
+                    Assert.DoesNotContain(inventory.getList(), i => i.hasEverHad());
+                    Assert.Null(inventory.getCurrentItem());
+                    MemoryStream objectives = new MemoryStream();
+                    ComponentObjectiveList.serialise(new BinaryWriter(objectives));
+                    Assert.Equal(new byte[4], objectives.ToArray());
                 }
             }
             finally
