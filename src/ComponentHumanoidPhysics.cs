@@ -73,7 +73,8 @@ namespace ExcruciatingGuitarVoyage
         }
 
         /// <summary>
-        /// While disabled the body is left still, so whoever disabled it can place the object.
+        /// While disabled the body is left still and does not update, so it does not write its
+        /// position over the object's, and whoever disabled it can place the object.
         /// </summary>
         public void setEnabled(bool enabled)
         {
@@ -81,6 +82,11 @@ namespace ExcruciatingGuitarVoyage
             if (!enabled)
             {
                 m_physics.setVelocity(Vector2.Zero);
+                getGameResource().getUpdateManager().removeUpdatable(m_physics);
+            }
+            else
+            {
+                getGameResource().getUpdateManager().addUpdatable(m_physics);
             }
         }
 
@@ -181,6 +187,11 @@ namespace ExcruciatingGuitarVoyage
             {
                 // No gravity on a ladder; stick up (positive Y) climbs towards -Y.
                 vel.Y = -m_stick.Y * m_speed;
+                if (standing && vel.Y > 0)
+                {
+                    // Climbing down stops on the ground, as landing does.
+                    vel.Y = 0;
+                }
             }
             else if (standing)
             {

@@ -150,8 +150,10 @@ namespace ExcruciatingGuitarVoyage
             Vector2 pos = new Vector2(640, 600);
             if (!m_currentMain)
             {
+                // Pass 6 draws with the overlay camera; the speaker stands in the world camera's view.
+                Camera world = getGameResource().getRenderScene().getCamera();
                 Viewport viewport = getGameResource().getRenderScene().getViewport();
-                Vector3 proj = viewport.Project(m_position.getLockPos(), c.getProjection(viewport.AspectRatio), c.getView(), Matrix.Identity);
+                Vector3 proj = viewport.Project(m_position.getLockPos(), world.getProjection(viewport.AspectRatio), world.getView(), Matrix.Identity);
                 pos = new Vector2(proj.X, proj.Y - 80);
             }
             // Centred on pos; the shadow box goes behind the text, which is kept in the safe area.

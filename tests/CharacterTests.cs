@@ -8,8 +8,8 @@ namespace Tests
 {
     /// <summary>
     /// Characters in a level of their own (Content\Scenes\chars_level.scene): ground with a ladder up
-    /// to a platform, the player at 0, a fire area and a torch to its left, and a character with a
-    /// node to walk to on the right.
+    /// to a platform, the player at 0, a fire area and a torch to its left, a character with a node to
+    /// walk to on the right, and a mine cart on a track from 50 to 58.
     /// </summary>
     public class CharacterTests
     {
@@ -62,16 +62,37 @@ namespace Tests
                 Assert.True(Pos(game, "chars_player").X < -1.5f);
                 Assert.True(anim.isFlipped());
 
-                // Right to the ladder, up it to the top, and off it on to the platform.
+                // Right to the ladder, down on its foot, up it to the top, and off it on to the platform.
                 Hold(game, Keys.Right, 2.3f);
                 Assert.False(anim.isFlipped());
                 Assert.InRange(Pos(game, "chars_player").X, 9.0f, 10.0f);
+                // Climbing down at the ladder's foot stops on the ground.
+                Hold(game, Keys.Down, 1.5f);
+                Assert.InRange(Pos(game, "chars_player").Y, -1.0f, -0.8f);
                 Hold(game, Keys.Up, 2.5f);
                 Assert.InRange(Pos(game, "chars_player").Y, -11.0f, -10.6f);
                 Hold(game, Keys.Right, 1.0f);
                 game.Run(0.5f);
                 Assert.True(Pos(game, "chars_player").X > 12);
                 Assert.InRange(Pos(game, "chars_player").Y, -11.0f, -10.6f);
+            }
+        }
+
+        [Fact]
+        public void MineCartCarriesItsRiderToTheTracksEnd()
+        {
+            using (TestGame game = StartLevel())
+            {
+                // The cart (before the player in the scene) rides from 50 to 58 and leaves the rider there.
+                GameObject player = game.Resource.getGameObjectManager().getObjectByTagName("chars_player");
+                player.sendMessage(new MessageTeleport(new Vector3(50, -1.2f, 0), 0));
+                game.Run(0.2f);
+                Hold(game, Keys.LeftShift, 0.1f);
+                game.Run(0.3f);
+                Assert.InRange(Pos(game, "chars_player").X, 52, 57);
+                game.Run(1.0f);
+                Assert.InRange(Pos(game, "chars_player").X, 57.5f, 58.5f);
+                Assert.InRange(Pos(game, "chars_player").Y, -1.0f, -0.8f);
             }
         }
 
@@ -109,6 +130,28 @@ namespace Tests
                 Assert.True(talk.isTalking());
                 Hold(game, Keys.Back, 1.0f / 60.0f);
                 Assert.False(talk.isTalking());
+            }
+        }
+
+        [Fact]
+        public void LineSpokenOutsideTheMainSlotShowsAboveItsSpeaker()
+        {
+            using (TestGame game = StartLevel())
+            {
+                game.Resource.getLanguage().addLanguage("Data\\chars_language.xml");
+                // The world camera looks at the speaker, as a camera controller following it would.
+                Camera cam = game.Resource.getRenderScene().getCamera();
+                cam.m_pos = new Vector3(30, -1, -30);
+                cam.m_lookAt = new Vector3(30, -1, 0);
+                GameForm window = new GameForm(game);
+                game.GraphicsDevice.m_window = window;
+                ((ComponentTalkable)Component(game, "chars_npc", "talkable")).speak("chars_hello");
+                game.Step(1.0f / 60.0f);
+
+                // Centred on the speaker at the middle of the 1280x720 screen, above it.
+                GameForm.Line line = window.m_drawing.Find(l => l.m_text == "Hello there.");
+                Assert.InRange(line.m_x, 500, 640);
+                Assert.InRange(line.m_y, 200, 340);
             }
         }
 

@@ -12,7 +12,7 @@ namespace Microsoft.Xna.Framework
     class GameForm : Form
     {
         /// <summary>A string drawn this frame, in the pixels of the target (width by height) it was drawn to.</summary>
-        struct Line
+        internal struct Line
         {
             public string m_text;
             public float m_x, m_y, m_lineHeight, m_width, m_height;
@@ -20,7 +20,7 @@ namespace Microsoft.Xna.Framework
         }
 
         private Game m_game;
-        private List<Line> m_drawing = new List<Line>();
+        internal List<Line> m_drawing = new List<Line>();
         private List<Line> m_shown = new List<Line>();
         private Font m_font;
 
