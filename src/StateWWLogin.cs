@@ -11,7 +11,7 @@ namespace ExcruciatingGuitarVoyage
     /// </summary>
     class StateWWLogin : State, ResultNotify
     {
-        const string c_loginFile = "egv_login.dat";
+        const string s_loginFile = "egv_login.dat";
 
         GameResource m_resource;
         String m_transition = null;
@@ -84,7 +84,7 @@ namespace ExcruciatingGuitarVoyage
             m_errorMessage = "";
 
             // The remembered login fills the username and marks the password box as saved.
-            SaveSystemBuffer ssb = m_resource.getSaveSystem().loadFile(c_loginFile);
+            SaveSystemBuffer ssb = m_resource.getSaveSystem().loadFile(s_loginFile);
             if (ssb != null)
             {
                 BinaryReader reader = new BinaryReader(ssb.toMemoryStream());
@@ -106,7 +106,7 @@ namespace ExcruciatingGuitarVoyage
                 BinaryWriter writer = new BinaryWriter(memoryStream);
                 writer.Write(m_username.getText());
                 writer.Write(m_passwordHash);
-                m_resource.getSaveSystem().saveToFile(c_loginFile, new SaveSystemBuffer(memoryStream));
+                m_resource.getSaveSystem().saveToFile(s_loginFile, new SaveSystemBuffer(memoryStream));
 
                 m_transition = "initial_load";
             }

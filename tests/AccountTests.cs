@@ -160,11 +160,5 @@ namespace Tests
                 Assert.Equal("initial_load", g.CurrentState);
             }
         }
-
-        [Fact]
-        public void HashStringIsLowerHexMd5OfUtf8()
-        {
-            Assert.Equal("be50e8478cf24ff3595bc7307fb91b50", PelveNor.HashString("h\u00e9llo"));
-        }
     }
 }

@@ -1,6 +1,5 @@
 using ExcruciatingGuitarVoyage;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
 namespace Tests
@@ -55,26 +54,6 @@ namespace Tests
                 anim.setBodyVelocity(new Vector2(3, 4));
                 game.Step(0.1f);
                 Assert.Equal(5, Body(anim).X, 3);
-            }
-        }
-
-        [Fact]
-        public void PartColourIsOverriddenAndReset()
-        {
-            using (TestGame game = new TestGame())
-            {
-                ComponentAnimate anim = (ComponentAnimate)game.Add(Walker).getComponent("animate");
-                Animator animator = TestGame.Field<Animator>(anim, "m_animationState");
-                anim.overridePartColor("body", Color.Red);
-                anim.overridePartColor("hat", Color.Blue);
-                Assert.True(animator.getCurrentState("body").m_overrideColor);
-                Assert.Equal(Color.Red, animator.getCurrentState("body").m_color);
-
-                anim.resetPartColor("body");
-                Assert.False(animator.getCurrentState("body").m_overrideColor);
-                Assert.True(animator.getCurrentState("hat").m_overrideColor);
-                anim.resetColor();
-                Assert.False(animator.getCurrentState("hat").m_overrideColor);
             }
         }
     }

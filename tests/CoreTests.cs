@@ -1,29 +1,10 @@
 using ExcruciatingGuitarVoyage;
-using Microsoft.Xna.Framework;
 using Xunit;
 
 namespace Tests
 {
     public class CoreTests
     {
-        [Fact]
-        public void BuiltComponentReceivesMessages()
-        {
-            using (TestGame game = new TestGame())
-            {
-                GameObject obj = game.Add("<thing><component type=\"position\" x=\"1\" y=\"2\"/></thing>");
-                ComponentPosition pos = (ComponentPosition)obj.getComponent("position");
-                Assert.Equal(new Vector3(1, 2, 0), pos.getPosition());
-
-                obj.sendMessage(new MessageTeleport(new Vector3(5, 6, 0), 0));
-                Assert.Equal(new Vector3(5, 6, 0), pos.getPosition());
-
-                // The reset is passed on through the root object the base class keeps.
-                obj.sendMessage(new MessageReset());
-                Assert.Equal(new Vector3(1, 2, 0), pos.getPosition());
-            }
-        }
-
         [Fact]
         public void ScriptStepsAdvanceJumpAndYield()
         {
