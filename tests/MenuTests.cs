@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using ExcruciatingGuitarVoyage;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -72,6 +73,32 @@ namespace Tests
                 Down(g, 3);
                 g.Press(Keys.Enter);
                 Assert.True(TestGame.Exiting);
+            }
+        }
+
+        [Fact]
+        public void UnlockScreenIsLeftOnlyByPadBAndCopiesTheReachedChaptersSave()
+        {
+            using (TestGame g = new TestGame())
+            {
+                // As loading a level named "intro" does. With no saves the menu walks New game, Unlock, Quit.
+                StateLoadLevel.m_reachedChap1 = true;
+                g.States.start("main_menu");
+                Down(g, 1);
+                g.Press(Keys.Enter);
+                foreach (Keys k in new[] { Keys.Escape, Keys.Enter, Keys.Back, Keys.Space })
+                {
+                    g.Press(k);
+                }
+                Assert.Equal("manual_upgrade", g.CurrentState);
+
+                GamePad.SetButtonDown((PlayerIndex)0, Buttons.B, true);
+                g.Step(1 / 60.0f);
+                GamePad.SetButtonDown((PlayerIndex)0, Buttons.B, false);
+                StateLoadLevel.m_reachedChap1 = false;
+                Assert.Equal("main_menu", g.CurrentState);
+                Assert.Equal(File.ReadAllBytes("Content/def_saves/egv0.dat"), File.ReadAllBytes(Path.Combine(TestGame.SaveFolder, "egv0.dat")));
+                Assert.False(File.Exists(Path.Combine(TestGame.SaveFolder, "egv1.dat")));
             }
         }
 

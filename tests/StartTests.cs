@@ -1,4 +1,6 @@
 using System.IO;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace Tests
@@ -20,6 +22,30 @@ namespace Tests
                 }
                 Assert.Equal("ww_login", game.CurrentState);
                 Assert.False(TestGame.Exiting);
+            }
+        }
+
+        [Fact]
+        public void AltEnterTogglesFullScreenOnceAPress()
+        {
+            using (TestGame game = new TestGame())
+            {
+                GraphicsDeviceManager graphics = TestGame.Field<GraphicsDeviceManager>(game, "m_graphics");
+                Assert.True(graphics.IsFullScreen);
+                Keyboard.SetKeyDown(Keys.LeftAlt, true);
+                Keyboard.SetKeyDown(Keys.Enter, true);
+                game.UpdateWithoutTime();
+                Assert.False(graphics.IsFullScreen);
+                Assert.Equal(1280, graphics.PreferredBackBufferWidth);
+
+                // Enter held on does not toggle again; pressed anew it does.
+                game.UpdateWithoutTime();
+                Assert.False(graphics.IsFullScreen);
+                Keyboard.SetKeyDown(Keys.Enter, false);
+                game.UpdateWithoutTime();
+                Keyboard.SetKeyDown(Keys.Enter, true);
+                game.UpdateWithoutTime();
+                Assert.True(graphics.IsFullScreen);
             }
         }
 

@@ -115,6 +115,14 @@ namespace Tests
             r.render();
         }
 
+        /// <summary>
+        /// Runs Game1.Update with no time passed, so the game's update thread takes no step.
+        /// </summary>
+        public void UpdateWithoutTime()
+        {
+            Update(new GameTime(TimeSpan.Zero, TimeSpan.Zero));
+        }
+
         public void Run(float seconds)
         {
             for (float t = 0; t < seconds; t += 1.0f / 60.0f)
