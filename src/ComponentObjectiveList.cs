@@ -91,7 +91,7 @@ namespace ExcruciatingGuitarVoyage
         /// </summary>
         public static void deserialise(BinaryReader reader)
         {
-            m_objectives.Clear();
+            clear();
             int count = reader.ReadInt32();
             for (int i = 0; i < count; i++)
             {
