@@ -67,12 +67,13 @@ namespace ExcruciatingGuitarVoyage
             {
                 MessageAddAction m = (MessageAddAction)msg;
                 GameObject obj = m.getObject();
-                // An action counts as a duplicate when it has the same object and key. A duplicate
-                // add is dropped, so the same pair appears at most once.
+                // An action counts as a duplicate when it has the same object and key and is not
+                // queued for removal. A duplicate add is dropped, so the same pair appears at most
+                // once.
                 bool dup = false;
                 foreach (Action a in m_actionList)
                 {
-                    if (a.m_obj == m.getObject() && a.m_key == m.getKey())
+                    if (a.m_obj == m.getObject() && a.m_key == m.getKey() && !m_toRemove.Contains(a))
                     {
                         dup = true;
                     }

@@ -85,11 +85,14 @@ namespace ExcruciatingGuitarVoyage
                 if (diff.Length() > 0.0f &&
                     m_linearSpeed)
                 {
+                    // Linear mode moves speed units a second; a step past the centre is cut to
+                    // land on it.
+                    float gap = diff.Length();
                     diff.Normalize();
-                    Vector3 projected = diff * dt;
-                    if (projected.Length() > (centrePoint - origPos).Length())
+                    Vector3 projected = diff * (float)System.Math.Min(dt * m_speed, 1.0f);
+                    if (projected.Length() > gap)
                     {
-                        diff = Vector3.Zero;
+                        diff *= gap / projected.Length();
                     }
                 }
                 // The step fraction is capped at 1 so a long frame cannot overshoot. Speed 4 with
@@ -113,7 +116,7 @@ namespace ExcruciatingGuitarVoyage
                 // The first update after a jump snaps straight to the centre instead of easing.
                 if (!m_hasBeenSet)
                 {
-                    getGameResource().getRenderScene().getCamera().m_pos = centrePoint;
+                    getGameResource().getRenderScene().getCamera().m_pos = new Vector3(centrePoint.X, centrePoint.Y, -m_zoom);
                     getGameResource().getRenderScene().getCamera().m_lookAt = new Vector3(centrePoint.X, centrePoint.Y, 0.0f);
                     m_hasBeenSet = true;
                 }

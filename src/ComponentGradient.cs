@@ -203,6 +203,10 @@ namespace ExcruciatingGuitarVoyage
         public override void unregisterAll()
         {
             getGameResource().getRenderScene().deregisterRenderable(this, RenderPriority.GRADIENT);
+            // The effect is shared through the content manager; the buffers are this object's own.
+            m_vertexBuffer.Dispose();
+            m_indexBuffer.Dispose();
+            m_vertexDeclaration.Dispose();
         }
 
         public void setColors(Color col, Color colb)

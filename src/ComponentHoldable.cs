@@ -59,7 +59,7 @@ namespace ExcruciatingGuitarVoyage
 	                Matrix topMatNoTran = Matrix.Invert(topMatrix);
 	                // Hand expressed relative to the top shape's world matrix, so its translation
 	                // is the frame offset for "top".
-	                Matrix posHandVsTop = topMatNoTran * handMatrix;
+	                Matrix posHandVsTop = handMatrix * topMatNoTran;
 
 	                Vector3 offset = posHandVsTop.Translation;
 	                // Rotated 180 degrees about Z relative to the hand.

@@ -71,8 +71,7 @@ namespace ExcruciatingGuitarVoyage
                 m_on = true;
                 MessageActionPress mpress = (MessageActionPress)msg;
                 GameObject u = (GameObject)mpress.getUser();
-                // Removal uses a different label than the one added, "Use lever".
-                u.sendMessage(new MessageRemoveAction(getRootObject(),"User lever",null));
+                u.sendMessage(new MessageRemoveAction(getRootObject(),"Use lever",null));
             }
             if (msg is MessageUntrigger)
             {

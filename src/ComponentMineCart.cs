@@ -375,13 +375,14 @@ namespace ExcruciatingGuitarVoyage
                     // track. The last match in the component list wins and the ride resumes at its
                     // last point.
                     List<GameComponent> comps = getObjectManager().getComponentsByComponentName("mine_track");
+                    ComponentMineTrack current = m_track;
 
                     foreach (GameComponent c in comps)
                     {
                         ComponentMineTrack track = (ComponentMineTrack)c;
 
 
-                        if (track.getConnection() != null && track.getConnection().getComponent("mine_track") == m_track)
+                        if (track.getConnection() != null && track.getConnection().getComponent("mine_track") == current)
                         {
                             changeTrack = false;
                             m_track = track;

@@ -92,10 +92,10 @@ namespace ExcruciatingGuitarVoyage
 					
                     Vector3 offset = p.getPosition() - m_posComp.getPosition();
 
-                    // Equality with the target ends the glide. The step is capped at the remaining
-                    // distance, so the final frame lands exactly on the target and avoids
-                    // overshoot and oscillation. For example, speed 4, dt 0.5 and dist 1.2 give a
-                    // step of min(2, 1.2) = 1.2.
+                    // Equality with the target ends the glide. A step that reaches the remaining
+                    // distance is placed on the target itself, so the final frame lands exactly on
+                    // it and avoids overshoot and oscillation. For example, speed 4, dt 0.5 and
+                    // dist 1.2 end the glide on the target.
                     if( offset.Length() > 0 )
                     {
                         float dist = offset.Length();
@@ -103,7 +103,7 @@ namespace ExcruciatingGuitarVoyage
                         Vector3 add = offset * MathHelper.Min( m_speed * dt, dist );
                         // Movement goes through a teleport message, not setPosition, so other
                         // components on the object see the move.
-                        getRootObject().sendMessage( new MessageTeleport( m_posComp.getPosition() + add, 0 ) );
+                        getRootObject().sendMessage( new MessageTeleport( m_speed * dt >= dist ? p.getPosition() : m_posComp.getPosition() + add, 0 ) );
                     }
                     else
                     {
@@ -143,7 +143,7 @@ namespace ExcruciatingGuitarVoyage
                     float dist = offset.Length();
                     offset.Normalize();
                     Vector3 add = offset * MathHelper.Min(m_speed * dt, dist);
-                    getRootObject().sendMessage(new MessageTeleport(m_posComp.getPosition() + add, 0));
+                    getRootObject().sendMessage(new MessageTeleport(m_speed * dt >= dist ? m_startPos : m_posComp.getPosition() + add, 0));
                 }
                 else
                 {
@@ -164,20 +164,20 @@ namespace ExcruciatingGuitarVoyage
         {
             if( msg is MessageTrigger )
             {
-                // A resettable object can be retriggered mid-return. The reset is cancelled and
-                // the current cue cut off, so the forward glide restarts from wherever the object
-                // is.
+                // A resettable object can be retriggered mid-return. The reset is cancelled and,
+                // as for any retrigger, the current cue cut off, so the forward glide restarts
+                // from wherever the object is.
                 if (m_resettable)
                 {
                     if (m_resetEnabled)
                     {
                         m_resetEnabled = false;
                     }
+                }
 
-                    if (m_audioCue != null && m_audioCue.IsPlaying)
-                    {
-                        m_audioCue.Stop(AudioStopOptions.AsAuthored);
-                    }
+                if (m_audioCue != null && m_audioCue.IsPlaying)
+                {
+                    m_audioCue.Stop(AudioStopOptions.AsAuthored);
                 }
 
                 m_enabled = true;

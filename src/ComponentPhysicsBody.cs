@@ -387,7 +387,6 @@ namespace ExcruciatingGuitarVoyage
             if (msg is MessageTeleport)
             {
                 MessageTeleport mt = (MessageTeleport)msg;
-                m_teleported = true;
                 m_telePos = new Vector2(mt.getPosition().X,mt.getPosition().Y);
                 m_teleAng = mt.getAngle();
                 // Box2D refuses transform changes during a step, so it is set now only when
@@ -395,6 +394,10 @@ namespace ExcruciatingGuitarVoyage
                 if (!getGameResource().getPhysicsManager().getWorld().IsLocked)
                 {
                     m_body.SetTransform(m_telePos, m_teleAng);
+                }
+                else
+                {
+                    m_teleported = true;
                 }
             }
             if (msg is MessageReset)

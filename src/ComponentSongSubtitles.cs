@@ -80,12 +80,11 @@ namespace ExcruciatingGuitarVoyage
             
             if( m_index < m_wordTimings.Count )
             {
-                // The leftover time is dropped on each advance, so timings drift later by up to
-                // one frame per syllable.
+                // The leftover time is carried into the next syllable, so timings do not drift.
                 if(m_progress > m_wordTimings[m_index].Y)
                 {
                     m_index++;
-					m_progress = 0;
+					m_progress -= m_wordTimings[m_index - 1].Y;
                 }
                 
                 m_fade += dt*2;

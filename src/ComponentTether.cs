@@ -60,24 +60,24 @@ namespace ExcruciatingGuitarVoyage
                 // target and does not overshoot. Farther away it is normalised, capping speed at
                 // m_speed per second. For example, dt 0.016 moves at most 0.288 units a frame.
                 Vector3 move = comPos.getPosition() + m_offset - m_movePos.getPosition();
-                if (move.Length() > 1)
+                bool far = move.Length() > 1;
+                if (far)
                 {
                     move.Normalize();
                 }
                 
                 m_movePos.setPosition(m_movePos.getPosition() + move * dt * m_speed);
 
-                // After normalising, a length of about 1 means the target was more than one unit
-                // away. The loop is started once per trip and then kept, not restarted every
-                // frame.
-                if (m_loop == null && move.Length() >= 1)
+                // Far means the target was more than one unit away before normalising. The loop
+                // is started once per trip and then kept, not restarted every frame.
+                if (m_loop == null && far)
                 {
                     m_loop = getGameResource().getAudioManager().playAndDispose("pulley_loop");
                 }
 
                 // Uses the same one-unit threshold, so the loop stops as the tether settles on its
                 // target.
-                if (move.Length() < 1 && m_loop != null)
+                if (!far && m_loop != null)
                 {
                     if (m_loop.IsPlaying)
                         m_loop.Stop(AudioStopOptions.AsAuthored);

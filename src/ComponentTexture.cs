@@ -186,6 +186,13 @@ namespace ExcruciatingGuitarVoyage
         public override void unregisterAll()
         {
             getGameResource().getRenderScene().deregisterRenderable(this, m_layer);
+            if (m_effect != null)
+            {
+                m_vertexBuffer.Dispose();
+                m_indexBuffer.Dispose();
+                m_vertexDeclaration.Dispose();
+                m_effect.Dispose();
+            }
         }
 
         public override void linkup()

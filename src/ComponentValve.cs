@@ -46,7 +46,7 @@ namespace ExcruciatingGuitarVoyage
 				MessageContact contact = (MessageContact)( msg );
 				GameObject other = (GameObject)contact.getOther();
 				// The open action is offered only while the valve is off. m_touchObj is remembered
-				// so an untrigger can offer the close action.
+				// so an untrigger can offer the open action again.
 				if ( m_on == false )
 				{
 					other.sendMessage( new MessageAddAction( getRootObject(), "Open valve", null, "valve" ) );
@@ -84,7 +84,7 @@ namespace ExcruciatingGuitarVoyage
 					m_done = false;
 					if ( m_touchObj != null )
 					{
-						m_touchObj.sendMessage( new MessageAddAction( getRootObject(), "close valve", null, "valve" ) );
+						m_touchObj.sendMessage( new MessageAddAction( getRootObject(), "Open valve", null, "valve" ) );
 					}
 				}
 			}

@@ -284,15 +284,16 @@ namespace ExcruciatingGuitarVoyage
         /* Creates heaps of rays for our beams */
         void raycastMagic()
         {
-            // Marches along the beam in 2-unit segments starting at offsets 0, 2, ... 18. That is
-            // at most 10 casts covering 20 units, stopping at the first hit.
-            int max = m_maxLength; int add=2; int i = 0;
+            // Marches along the beam in 2-unit segments starting at offsets 0, 2, 4 ... over the
+            // beam's length (at most 20 units), the last one cut short at the end, stopping at
+            // the first hit.
+            float max = Math.Min(m_length, m_maxLength); float add=2; float i = 0;
             m_rayHit = false;
             while (m_rayHit == false && i < max)
             {
                 // Direction (-sin, cos): an angle of 0 points along +Y.
                 Vector2 ray1 = new Vector2(m_posBase.getPosition().X, m_posBase.getPosition().Y) + new Vector2((float)-Math.Sin(m_angle) * i, (float)Math.Cos(m_angle) * i);
-                Vector2 ray2 = ray1 + new Vector2((float)-Math.Sin(m_angle) * 2, (float)Math.Cos(m_angle) * 2);
+                Vector2 ray2 = ray1 + new Vector2((float)-Math.Sin(m_angle), (float)Math.Cos(m_angle)) * Math.Min(add, max - i);
 
                 // Set before the cast so a miss leaves the end at this segment's tip. A hit
                 // overwrites it with the contact point.

@@ -56,5 +56,23 @@ namespace Tests
                 Assert.Equal(5, Body(anim).X, 3);
             }
         }
+
+        [Fact]
+        public void HeldPhoneSitsItsTopInTheHand()
+        {
+            using (TestGame game = TestGame.InGame())
+            {
+                // The holder's hand is 2 right of it; the phone's top sits 1 right of the phone, turned 90 degrees.
+                game.Add("<o name='holder'><component type='position' x='3' y='0'/><component type='animate'><part name='hand-2' x='2' y='0' r='0'/></component></o>");
+                GameObject phone = game.Add("<o><component type='position' x='0' y='0'/><component type='animate'><part name='top' x='1' y='0' r='90'/></component><component type='holdable' phone='true'/></o>");
+                ComponentAnimate anim = (ComponentAnimate)phone.getComponent("animate");
+                phone.sendMessage(new MessageNavHint("holder"));
+                game.Step(0.02f);
+
+                // The top's origin, through its frame and its shape, lands on the hand.
+                Vector3 top = Vector3.Transform(anim.getAnimationTransform("top").getPosition(), anim.getShapeTransform("top"));
+                Assert.InRange((top - new Vector3(5, 0, 0)).Length(), 0.0f, 0.001f);
+            }
+        }
     }
 }

@@ -97,6 +97,42 @@ namespace Tests
         }
 
         [Fact]
+        public void ReversingCartRidesBackThroughEachTrackOfItsChain()
+        {
+            using (TestGame game = StartLevel())
+            {
+                // Tracks a (100 to 110), b (110 to 120) and c (120 to 125) are joined in turn; each is added
+                // before the one that leads to it.
+                GameObject cart = game.Add("<o><component type='position' x='100' y='-20'/><component type='position'/><component type='position'/><component type='mine_cart' track='rev_a' reverse='true' ax='0' ay='0' bx='0' by='0'/></o>");
+                float x = 125;
+                foreach (string t in new[] { "c", "b", "a" })
+                {
+                    game.Add("<o name='rev_" + t + "'><component type='mine_track' pattern='rev_" + t + "' texture='rail' texture2='wood'/></o>");
+                    game.Add("<o name='rev_" + t + "_1'><component type='position' x='" + x + "' y='-20'/></o>");
+                    game.Add("<o name='rev_" + t + "_0'><component type='position' x='" + (x - 5) + "' y='-20'/></o>");
+                    x -= 10;
+                }
+                game.Resource.getGameObjectManager().getObjectByTagName("rev_a").sendMessage(new MessageNavHint("rev_b"));
+                game.Resource.getGameObjectManager().getObjectByTagName("rev_b").sendMessage(new MessageNavHint("rev_c"));
+                game.Step(1.0f / 60.0f);
+                cart.sendMessage(new MessageNavHint("chars_player"));
+
+                // Out to 125 and back to 100, a quarter unit a frame, never jumping a track.
+                float last = TestGame.PositionOf(cart).X, furthest = last;
+                for (int i = 0; i < 240; i++)
+                {
+                    game.Step(1.0f / 60.0f);
+                    float now = TestGame.PositionOf(cart).X;
+                    Assert.InRange(now - last, -1.0f, 1.0f);
+                    furthest = Math.Max(furthest, now);
+                    last = now;
+                }
+                Assert.InRange(furthest, 124.5f, 125.0f);
+                Assert.InRange(last, 100.0f, 100.5f);
+            }
+        }
+
+        [Fact]
         public void ScriptWalksACharacterToANodeThenItSpeaksForTheLineDelay()
         {
             using (TestGame game = StartLevel())

@@ -151,7 +151,7 @@ namespace Tests
             using (TestGame game = TestGame.InGame())
             {
                 GameObject player = game.Add("<o><component type='human_player' index='0' health='1' gx='0' gy='0'/></o>");
-                game.Add("<o name='hero'><component type='position' x='0' y='0'/><component type='physics_body' w='1' h='2'/><component type='environmental_effect'/><component type='action_user'/></o>");
+                GameObject hero = game.Add("<o name='hero'><component type='position' x='0' y='0'/><component type='physics_body' w='1' h='2'/><component type='environmental_effect'/><component type='action_user'/></o>");
                 GameObject valve = game.Add("<o><component type='position' x='0.5' y='0'/><component type='position' x='0.5' y='0'/><component type='physics_body' w='1' h='1' static='true' sensor='true'/><component type='valve' in_pos='0' out_pos='1'/></o>");
                 ((ComponentHumanPlayer)player.getComponent("human_player")).setControlling("hero");
                 game.Run(0.1f);
@@ -159,6 +159,54 @@ namespace Tests
                 game.Press(Keys.LeftShift);
                 game.Run(1.2f);
                 Assert.InRange(AngleOf(valve, 1), (float)Math.PI / 2 + 1.4f, (float)Math.PI / 2 + 1.6f);
+
+                // Untriggered, it swings back; an action taken away and offered again in one frame stays offered.
+                valve.sendMessage(new MessageUntrigger());
+                game.Run(1.2f);
+                hero.sendMessage(new MessageRemoveAction(valve, null, null));
+                hero.sendMessage(new MessageAddAction(valve, "Open valve", null, "valve"));
+                game.Step(1 / 60.0f);
+                game.Press(Keys.LeftShift);
+                game.Run(1.2f);
+                Assert.InRange(AngleOf(valve, 1), (float)Math.PI / 2 + 1.4f, (float)Math.PI / 2 + 1.6f);
+            }
+        }
+
+        [Fact]
+        public void CameraAtLinearSpeedStopsOnItsTarget()
+        {
+            using (TestGame game = TestGame.InGame())
+            {
+                ComponentCameraController controller = (ComponentCameraController)game.Add("<o><component type='camera_controller'/></o>").getComponent("camera_controller");
+                game.Add("<o name='here'><component type='position' x='0' y='0'/></o>");
+                game.Add("<o name='there'><component type='position' x='1' y='0'/></o>");
+                controller.jumpFollow("here");
+                controller.setFollow("there");
+                controller.setSpeed(40, true);
+                game.Run(0.05f);
+                Assert.Equal(1, game.Resource.getRenderScene().getCamera().m_pos.X);
+            }
+        }
+
+        [Fact]
+        public void MoveOnTriggerGlidesOntoItsTargetAndStopsItsLoop()
+        {
+            using (TestGame game = TestGame.InGame())
+            {
+                GameObject door = game.Add("<o name='door'><component type='position' x='0.1' y='0.2'/><component type='move_on_trigger' target='stop' speed='0.7' complete_script='test_mark.script' start_sound='s' loop_sound='l' end_sound='e'/></o>");
+                game.Add("<o name='stop'><component type='position' x='0.3' y='0.9'/></o>");
+                GameComponent mover = door.getComponent("move_on_trigger");
+                door.sendMessage(new MessageTrigger());
+                // The start sound ends and the loop takes over; a second trigger cuts that loop off.
+                TestGame.Field<Cue>(mover, "m_audioCue").Stop(AudioStopOptions.AsAuthored);
+                game.Step(1 / 60.0f);
+                Cue loop = TestGame.Field<Cue>(mover, "m_audioCue");
+                door.sendMessage(new MessageTrigger());
+                Assert.True(loop.IsStopped);
+
+                game.Run(1.5f);
+                Assert.Equal(new Vector3(0.3f, 0.9f, 0), TestGame.PositionOf(door));
+                Assert.Equal(1, GlobalScriptVariables.getValueI("marks"));
             }
         }
     }

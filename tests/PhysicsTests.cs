@@ -143,13 +143,16 @@ namespace Tests
         {
             using (TestGame game = TestGame.InGame())
             {
-                // The beam points along +Y from the origin and casts 2-unit segments; all three bodies lie in
-                // the one from 4 to 6. It queues its script when its ray ends on "floatstarpx".
+                // The beam points along +Y from the origin and casts 2-unit segments over its length (5.5 unless
+                // given); all three bodies lie in the last one. It queues its script when its ray ends on
+                // "floatstarpx", which a beam 4 long does not reach.
                 GameObject beam = game.Add("<o><component type='position' x='0' y='0'/><component type='color'/><component type='alpha'/><component type='beam' in_pos='0' script='test_touch.script'/></o>");
+                GameObject shortBeam = game.Add("<o><component type='position' x='0' y='0'/><component type='color'/><component type='alpha'/><component type='beam' in_pos='0' length='4' script='test_touch.script'/></o>");
                 game.Add("<o><component type='position' x='0' y='4.3'/><component type='physics_body' r='0.2' static='true' sensor='true'/></o>");
                 game.Add("<o name='floatstarpx'><component type='position' x='0' y='5.5'/><component type='physics_body' w='1' h='1' static='true'/></o>");
 
                 beam.sendMessage(new MessageTrigger());
+                shortBeam.sendMessage(new MessageTrigger());
                 game.Step(Dt);
                 Assert.Equal(1, GlobalScriptVariables.getValueI("touches"));
 

@@ -2,7 +2,7 @@
 
 namespace Microsoft.Xna.Framework.Graphics
 {
-    public class Effect
+    public class Effect : GraphicsResource
     {
         private EffectParameterCollection m_parameters = new EffectParameterCollection();
         private EffectTechnique m_technique = new EffectTechnique();

@@ -12,7 +12,7 @@ namespace Microsoft.Xna.Framework.Graphics
     public enum RenderTargetUsage { PreserveContents }
     public enum SaveStateMode { None }
     public enum SpriteBlendMode { AlphaBlend, Additive }
-    public enum SpriteSortMode { Deferred }
+    public enum SpriteSortMode { Deferred, Immediate }
     public enum SurfaceFormat { Color }
     public enum TextureAddressMode { Wrap, Clamp, Border }
     public enum VertexElementFormat { Single, Vector2, Vector3, Color }

@@ -1,8 +1,9 @@
 // Part of the XNA 3.1 stand-in: textures and render targets; they hold a size and no pixels.
+using System;
 
 namespace Microsoft.Xna.Framework.Graphics
 {
-    public abstract class Texture
+    public abstract class Texture : GraphicsResource
     {
     }
 
@@ -52,8 +53,10 @@ namespace Microsoft.Xna.Framework.Graphics
         }
     }
 
-    public class DepthStencilBuffer
+    public class DepthStencilBuffer : IDisposable
     {
         public DepthStencilBuffer(GraphicsDevice graphicsDevice, int width, int height, DepthFormat format, MultiSampleType multiSampleType, int multiSampleQuality) { }
+
+        public void Dispose() { }
     }
 }

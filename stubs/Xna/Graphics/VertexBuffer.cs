@@ -3,7 +3,7 @@ using System;
 
 namespace Microsoft.Xna.Framework.Graphics
 {
-    public class VertexBuffer
+    public class VertexBuffer : GraphicsResource
     {
         public VertexBuffer(GraphicsDevice graphicsDevice, Type vertexType, int elementCount, BufferUsage usage) { }
 
@@ -16,14 +16,14 @@ namespace Microsoft.Xna.Framework.Graphics
             : base(graphicsDevice, vertexType, elementCount, usage) { }
     }
 
-    public class IndexBuffer
+    public class IndexBuffer : GraphicsResource
     {
         public IndexBuffer(GraphicsDevice graphicsDevice, Type indexType, int elementCount, BufferUsage usage) { }
 
         public void SetData<T>(T[] data) where T : struct { }
     }
 
-    public class VertexDeclaration
+    public class VertexDeclaration : GraphicsResource
     {
         public VertexDeclaration(GraphicsDevice graphicsDevice, VertexElement[] elements) { }
     }
