@@ -41,7 +41,7 @@ namespace ExcruciatingGuitarVoyage
             }
 
             /* free the solid System.Xml ..*/
-            DataNode dataNode = new DataNode((XmlElement)xml.FirstChild);
+            DataNode dataNode = new DataNode(xml.DocumentElement);
             return dataNode;
         }
 
@@ -258,7 +258,7 @@ namespace ExcruciatingGuitarVoyage
         {
             foreach (DataNode dn in m_dataNodes)
             {
-                if (dn.getName().Equals(name) && dn.getValue().Equals(val))
+                if (dn.getName().Equals(name) && String.Equals(dn.getValue(), val))
                 {
                     return dn;
                 }

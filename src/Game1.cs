@@ -46,6 +46,10 @@ namespace ExcruciatingGuitarVoyage
 		}
 		
 		float m_dt = 0.0f;
+		/// <summary>
+		/// Taken by both threads around m_dt, so no time is lost between the read and the reset.
+		/// </summary>
+		object m_dtLock = new object();
 
         /// <summary>
         /// Handler with the PreparingDeviceSettings signature, though this class never attaches it
@@ -231,7 +235,10 @@ namespace ExcruciatingGuitarVoyage
 			// Adds the smaller of real and game elapsed time to m_dt. The update thread later
 			// takes the sum and resets it, so several frames can fold into one step: for example,
 			// 0.016 plus 0.017 gives one 0.033 step.
-			m_dt += (float)Math.Min( gameTime.ElapsedRealTime.TotalMilliseconds / 1000.0, gameTime.ElapsedGameTime.TotalMilliseconds / 1000.0 );
+			lock ( m_dtLock )
+			{
+				m_dt += (float)Math.Min( gameTime.ElapsedRealTime.TotalMilliseconds / 1000.0, gameTime.ElapsedGameTime.TotalMilliseconds / 1000.0 );
+			}
 			base.Update(gameTime);
 
 			// updateKeyboard returns true when the player asked to toggle full screen.
@@ -280,8 +287,12 @@ namespace ExcruciatingGuitarVoyage
 				{
 					// Copies and clears the accumulator before updating, so time added while this
 					// step runs counts toward the next step.
-					float dt = m_dt;
-					m_dt = 0.0f;
+					float dt;
+					lock ( m_dtLock )
+					{
+						dt = m_dt;
+						m_dt = 0.0f;
+					}
 					
 					// Order matters: input first, then physics, then resources, then states, so
 					// each layer sees this step's results from the layer before.

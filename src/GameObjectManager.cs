@@ -39,7 +39,7 @@ namespace ExcruciatingGuitarVoyage
         }
 
         /// <summary>
-        /// Loads an object definition file and builds a game object from its first child node.
+        /// Loads an object definition file and builds a game object from its root element.
         /// </summary>
         public GameObject addObject(String filename)
         {
@@ -48,7 +48,7 @@ namespace ExcruciatingGuitarVoyage
             doc.XmlResolver = null;
             doc.Load(filename);
 
-            DataNode node = new DataNode((XmlElement)doc.FirstChild);
+            DataNode node = new DataNode(doc.DocumentElement);
 
             GameObject obj = addObject(node);
             
@@ -73,7 +73,7 @@ namespace ExcruciatingGuitarVoyage
             doc.XmlResolver = null;
             doc.Load(filename);
 
-            DataNode node = new DataNode((XmlElement)doc.FirstChild);
+            DataNode node = new DataNode(doc.DocumentElement);
             node.merge(over);
             s_numSpawns++;
             GameObject obj = new GameObject(node, this, m_gameResource);

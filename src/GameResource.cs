@@ -250,17 +250,22 @@ namespace ExcruciatingGuitarVoyage
         /// </summary>
         public void renderTextShadow(int font, string text, Vector2 pos720, Color col, bool cAlign)
         {
-            // Measured with the unshifted font index, so at 1080p the box is sized for the smaller
-            // font.
+            // Measured with the font and placed at the position that renderText uses, so the box
+            // sits under the text at any viewport size.
+            if (m_renderScene.getViewport().Height == 1080)
+            {
+                font += 3;
+            }
             Vector2 size = m_fonts[font].MeasureString(text);
+            Vector2 pos = rescale(pos720);
 
             if (cAlign == false)
             {
-                m_spriteBatch.Draw(m_blackTex, new Rectangle((int)pos720.X-2, (int)pos720.Y, (int)(size.X + 4), (int)size.Y), new Color(0, 0, 0, 64));
+                m_spriteBatch.Draw(m_blackTex, new Rectangle((int)pos.X-2, (int)pos.Y, (int)(size.X + 4), (int)size.Y), new Color(0, 0, 0, 64));
             }
             else
             {
-                m_spriteBatch.Draw(m_blackTex, new Rectangle((int)pos720.X-2 - (int)(size.X / 2), (int)pos720.Y - (int)(size.Y / 2), (int)(size.X + 4), (int)size.Y), new Color(0, 0, 0, 64));
+                m_spriteBatch.Draw(m_blackTex, new Rectangle((int)pos.X-2 - (int)(size.X / 2), (int)pos.Y - (int)(size.Y / 2), (int)(size.X + 4), (int)size.Y), new Color(0, 0, 0, 64));
             }
         }
 
@@ -444,6 +449,7 @@ namespace ExcruciatingGuitarVoyage
             BinaryReader reader = new BinaryReader(sourceFile);
             byte[] buffer = new byte[sourceFile.Length];
             reader.Read(buffer, 0, (int)sourceFile.Length);
+            sourceFile.Close();
             writer.Write(buffer);
 
             m_saveSystem.saveToFile(filename, new SaveSystemBuffer(memoryStream));
@@ -564,7 +570,12 @@ namespace ExcruciatingGuitarVoyage
             }
             catch
             {
-
+                // A save that cannot be read whole leaves nothing half-loaded: the game starts
+                // clean, as a new game does.
+                m_currentGameInfo.clear();
+                GlobalScriptVariables.clear();
+                ComponentObjectiveList.clear();
+                m_inventoryManager.clear();
             }
         }
 

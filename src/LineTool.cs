@@ -232,7 +232,7 @@ namespace ExcruciatingGuitarVoyage
             // The primitive count is the index count minus 2, as for any strip, e.g. 2 lines give
             // 24 indices and 22 triangles.
             device.DrawIndexedPrimitives(PrimitiveType.TriangleStrip, 0, 0,
-                m_vertexCount - 1, 0, m_vertexCount / s_lineVertexCount * s_lineIndexCount - 2);
+                m_vertexCount, 0, m_vertexCount / s_lineVertexCount * s_lineIndexCount - 2);
             pass.End();
             m_effect.End();
             device.SamplerStates[0].AddressU = TextureAddressMode.Wrap;

@@ -174,8 +174,8 @@ namespace ExcruciatingGuitarVoyage
                 m_currentIndex = m_items.Count-1;
             }
 
-			// This throws on an empty menu, because the index is clamped to -1.
-			if( push && m_enabled[m_currentIndex] )
+			// An empty menu leaves the index at -1, with nothing to choose.
+			if( push && m_items.Count > 0 && m_enabled[m_currentIndex] )
             {
                 result = m_currentIndex;
             }

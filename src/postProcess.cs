@@ -87,6 +87,12 @@ namespace ExcruciatingGuitarVoyage
 
         public void resetBackBufferTarg()
         {
+            // The targets made before are freed as they are replaced.
+            if (m_backBuffer != null)
+            {
+                m_backBuffer.Dispose();
+                m_depthBuffer.Dispose();
+            }
             m_backBuffer = new ResolveTexture2D(
                 m_gameResource.getGraphicsDevice(),
                 m_gameResource.getGraphicsDevice().PresentationParameters.BackBufferWidth,
@@ -223,7 +229,7 @@ namespace ExcruciatingGuitarVoyage
 
             if (doneLayers[1])
             {
-                m_gameResource.getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+                m_gameResource.getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
                 if (m_vignetteEffect != null)
                 {
                     // The boost is 0.2 at fade 1 and drops by 1.2 per unit of fade lost, so it
@@ -246,7 +252,7 @@ namespace ExcruciatingGuitarVoyage
                 }
 
 
-                m_gameResource.getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None); 
+                m_gameResource.getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None); 
                 if (m_shadowEffect != null)
                 {   
                     m_shadowEffect.Parameters["Fade"].SetValue(0.2f - ((1f - m_fade) * (0.3f * 4f)));
@@ -268,7 +274,7 @@ namespace ExcruciatingGuitarVoyage
                 }
 
 
-                m_gameResource.getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+                m_gameResource.getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
                 if (m_vignetteEffect != null)
                 {
                     m_vignetteEffect.Parameters["boost"].SetValue(0f - (1f - m_fade));
@@ -349,7 +355,7 @@ namespace ExcruciatingGuitarVoyage
                 Blend bs = m_gameResource.getGraphicsDevice().RenderState.SourceBlend;
                 Blend bd = m_gameResource.getGraphicsDevice().RenderState.DestinationBlend;
                 m_gameResource.getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend,
-                    SpriteSortMode.Deferred, SaveStateMode.None);
+                    SpriteSortMode.Immediate, SaveStateMode.None);
                 // A source factor of Zero and a destination factor of SourceColor make the result
                 // the destination times the light colour. This is a multiply of the light onto the
                 // sky. It is set after Begin so that SpriteBatch's own alpha blend state does not
@@ -408,7 +414,7 @@ namespace ExcruciatingGuitarVoyage
 
             if (doneLayers[1])
             {
-                m_gameResource.getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+                m_gameResource.getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
                 if (m_vignetteEffect != null)
                 {
                     m_vignetteEffect.Begin();
@@ -426,7 +432,7 @@ namespace ExcruciatingGuitarVoyage
                 }
 
 
-                m_gameResource.getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+                m_gameResource.getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
                 if (m_shadowEffect != null)
                 {
                     m_shadowEffect.Parameters["Fade"].SetValue(m_fade);
@@ -445,7 +451,7 @@ namespace ExcruciatingGuitarVoyage
                 }
 
 
-                m_gameResource.getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+                m_gameResource.getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
                 if (m_vignetteEffect != null)
                 {
                     m_vignetteEffect.Parameters["boost"].SetValue(0);
@@ -487,7 +493,7 @@ namespace ExcruciatingGuitarVoyage
                     }
                 }
                 m_gameResource.getGraphicsDevice().Clear(Color.Black);
-                m_gameResource.getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+                m_gameResource.getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
                 float ratio = 1.0f;
                 try
                 {

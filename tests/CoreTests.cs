@@ -1,3 +1,4 @@
+using System.Xml;
 using ExcruciatingGuitarVoyage;
 using Xunit;
 
@@ -30,6 +31,18 @@ namespace Tests
             Assert.False(script.run(0.1f));
             Assert.Equal(2, GlobalScriptVariables.getValueI("core_c"));
             Assert.Equal(1, GlobalScriptVariables.getValueI("core_a"));
+        }
+
+        [Fact]
+        public void OverrideFindsItsNodeByAttributePastAnElementOfThatName()
+        {
+            // As a scene entry's override merges into its object file.
+            XmlDocument file = new XmlDocument(), entry = new XmlDocument();
+            file.LoadXml("<o><component type='lift'><stop x='0' y='0'/></component><component type='sprite' stop='a' x='1'/></o>");
+            entry.LoadXml("<object name='o.object'><override override='component' unique='stop' name='a'><data x='5'/></override></object>");
+            DataNode node = new DataNode(file.DocumentElement);
+            node.merge(new DataNode(entry.DocumentElement));
+            Assert.Equal(5, node.getNode("component", 1).getNode("x").getValueI());
         }
     }
 }

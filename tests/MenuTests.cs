@@ -141,6 +141,18 @@ namespace Tests
                     MemoryStream objectives = new MemoryStream();
                     ComponentObjectiveList.serialise(new BinaryWriter(objectives));
                     Assert.Equal(new byte[4], objectives.ToArray());
+
+                    // A chapter save cut short loads none of it: the game starts clean, as a new game does.
+                    g.Press(Keys.Escape);
+                    Down(g, 2);
+                    g.Press(Keys.Enter);
+                    string chapter = Path.Combine(TestGame.SaveFolder, "egv1.dat");
+                    byte[] save = File.ReadAllBytes(chapter);
+                    Array.Resize(ref save, save.Length - 2);
+                    File.WriteAllBytes(chapter, save);
+                    Down(g, 2);
+                    g.Press(Keys.Enter);
+                    Assert.Equal(start, info.getLevelName());
                 }
             }
             finally
