@@ -572,11 +572,19 @@ namespace ExcruciatingGuitarVoyage
             {
                 // A save that cannot be read whole leaves nothing half-loaded: the game starts
                 // clean, as a new game does.
-                m_currentGameInfo.clear();
-                GlobalScriptVariables.clear();
-                ComponentObjectiveList.clear();
-                m_inventoryManager.clear();
+                clearGame();
             }
+        }
+
+        /// <summary>
+        /// Forgets all of the game played: its level, script variables, objectives and items.
+        /// </summary>
+        public void clearGame()
+        {
+            m_currentGameInfo.clear();
+            GlobalScriptVariables.clear();
+            ComponentObjectiveList.clear();
+            m_inventoryManager.clear();
         }
 
         public void drawSquare(Vector3 pos, float angle, float size, Camera c, Texture2D tex, Color col)

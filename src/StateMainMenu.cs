@@ -63,10 +63,7 @@ namespace ExcruciatingGuitarVoyage
         {
             if (m_result == 0)
             {
-                m_gameResource.getCurrentGameInfo().clear();
-                GlobalScriptVariables.clear();
-                ComponentObjectiveList.clear();
-                m_gameResource.getInventory().clear();
+                m_gameResource.clearGame();
                 // A new game is saved as the first chapter when its level loads.
                 m_gameResource.m_savePost = 0;
                 m_gameResource.m_saveTitle = "Chapter 1";
