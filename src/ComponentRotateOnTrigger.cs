@@ -103,10 +103,15 @@ namespace ExcruciatingGuitarVoyage
                 // Don't forget to mark as triggered
                 m_triggered = true;
 
-                // If there's starting audio, nab the result and save it. 
+                // If there's starting audio, nab the result and save it, first stopping any cue
+                // still playing from a trigger mid-turn so it is not lost.
                 // The next update will take over the sound
                 if ( m_startSound != "" )
+                {
+                    if ( m_audioCue != null && !m_audioCue.IsStopped )
+                        m_audioCue.Stop(AudioStopOptions.AsAuthored);
                     m_audioCue = getGameResource().getAudioManager().playAndDispose(m_startSound);
+                }
 
                 // Tell the camera to focus on the specified object
                 if ( m_focusName != "" )

@@ -209,5 +209,26 @@ namespace Tests
                 Assert.Equal(1, GlobalScriptVariables.getValueI("marks"));
             }
         }
+
+        [Fact]
+        public void RotateOnTriggerTurnsOnceMoreOnARetriggerAndStopsItsLoop()
+        {
+            using (TestGame game = TestGame.InGame())
+            {
+                GameObject wheel = game.Add("<o name='wheel'><component type='position' x='0' y='0'/><component type='rotate_on_trigger' speed='90' rotation='-90' focus='' complete_script='test_mark.script' start_sound='s' loop_sound='l' end_sound='e'/></o>");
+                GameComponent turner = wheel.getComponent("rotate_on_trigger");
+                wheel.sendMessage(new MessageTrigger());
+                // The start sound ends and the loop takes over; a second trigger cuts that loop off.
+                TestGame.Field<Cue>(turner, "m_audioCue").Stop(AudioStopOptions.AsAuthored);
+                game.Step(1 / 60.0f);
+                Cue loop = TestGame.Field<Cue>(turner, "m_audioCue");
+                wheel.sendMessage(new MessageTrigger());
+                Assert.True(loop.IsStopped);
+
+                game.Run(2.5f);
+                Near(new Vector3(-1, 0, 0), Vector3.Transform(Vector3.UnitX, ((ComponentPosition)wheel.getComponent("position")).getMatrix()));
+                Assert.Equal(1, GlobalScriptVariables.getValueI("marks"));
+            }
+        }
     }
 }
