@@ -167,14 +167,14 @@ namespace ExcruciatingGuitarVoyage
                 // The control label comes from the action's slot, e.g. i = 2 gives the label for
                 // eActionUse3.
                 string name = ControlInfo.m_controlText[(Control)(Control.eActionUse1 + i)] + ": " + a.m_str;
-                bool send = true;
+                bool draw = true;
                 if (name.Contains("[[INVENTORY]]"))
                 {
-                    send = false;
+                    draw = false;
                     InventoryItem item = getGameResource().getInventory().getCurrentItem();
                     if (item != null)
                     {                        
-                        send = true;
+                        draw = true;
                         name = name.Replace("[[INVENTORY]]", item.getName());
                     }
                 }
@@ -184,7 +184,7 @@ namespace ExcruciatingGuitarVoyage
                 }
                 // A prompt that needs an inventory item is not drawn when none is held, but its
                 // row is still skipped, so each prompt stays beside its control.
-                if (send)
+                if (draw)
                 {
                     getGameResource().renderText(RenderScene.eRenderFont.eDefault,
                         name, pos, Color.White, false);

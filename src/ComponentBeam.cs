@@ -257,13 +257,13 @@ namespace ExcruciatingGuitarVoyage
         private int m_movespeed = 1;
         private int m_currentTarget = 1;
 
-        public float raycastCallback(Fixture f, Vector2 a, Vector2 b, float c)
+        public float raycastCallback(Fixture f, Vector2 point, Vector2 normal, float fraction)
         {
-            // Box2D callback. Returning 0 stops the ray at the first non-sensor hit, and a is the
+            // Box2D callback. Returning 0 stops the ray at the first non-sensor hit, and point is the
             // hit point. Returning 1 lets the ray pass through sensors.
             if (f.IsSensor() == false)
             {
-                m_rayPoint = a;
+                m_rayPoint = point;
                 m_rayHit = true;
 
                 GameObject obj = (GameObject)f.GetBody().GetUserData();

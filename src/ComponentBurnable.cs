@@ -87,8 +87,8 @@ namespace ExcruciatingGuitarVoyage
         {
             if (msg is MessageEnvironmental)
             {
-                MessageEnvironmental megl = (MessageEnvironmental)msg;
-                if (megl.getType() == ComponentEnvironmentalEffect.State.eFire)
+                MessageEnvironmental menv = (MessageEnvironmental)msg;
+                if (menv.getType() == ComponentEnvironmentalEffect.State.eFire)
                 {
                     // The guard makes echoed messages from the group do nothing, so the group
                     // broadcast cannot loop.

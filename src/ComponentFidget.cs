@@ -121,8 +121,8 @@ namespace ExcruciatingGuitarVoyage
                     {
                         // The upper bound of Next is exclusive, so the index stays within the
                         // list.
-                        int animid = getGameResource().s_random.Next(0, m_scripts.Count);
-                        getGameResource().getScriptManager().queueScript(m_scripts[animid], getRootObject().getTagName());
+                        int scriptid = getGameResource().s_random.Next(0, m_scripts.Count);
+                        getGameResource().getScriptManager().queueScript(m_scripts[scriptid], getRootObject().getTagName());
                     }
                 }
                 else

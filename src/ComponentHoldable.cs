@@ -56,10 +56,10 @@ namespace ExcruciatingGuitarVoyage
 	                // the holder's world translation.
 	                Matrix handMatrix = Matrix.CreateTranslation(handAnim.getPosition()) * otherAnim.getShapeTransform("hand-2") * Matrix.CreateTranslation(otherPos.getPosition());
 	                Matrix topMatrix = rootAnim.getShapeTransform("top") * Matrix.CreateTranslation(rootPos.getPosition());
-	                Matrix topMatNoTran = Matrix.Invert(topMatrix);
+	                Matrix topMatInverse = Matrix.Invert(topMatrix);
 	                // Hand expressed relative to the top shape's world matrix, so its translation
 	                // is the frame offset for "top".
-	                Matrix posHandVsTop = handMatrix * topMatNoTran;
+	                Matrix posHandVsTop = handMatrix * topMatInverse;
 
 	                Vector3 offset = posHandVsTop.Translation;
 	                // Rotated 180 degrees about Z relative to the hand.

@@ -292,8 +292,8 @@ namespace ExcruciatingGuitarVoyage
                 bd.position = new Vector2(fullPos.X, fullPos.Y);
                 // Orientation is taken from where the matrix sends the X axis, measured with
                 // Atan2.
-                Vector3 m_forward = Vector3.Transform(new Vector3(1,0,0),m_position.getMatrix());
-                float ang = (float)Math.Atan2(m_forward.Y, m_forward.X);
+                Vector3 forward = Vector3.Transform(new Vector3(1,0,0),m_position.getMatrix());
+                float ang = (float)Math.Atan2(forward.Y, forward.X);
                 bd.angle = ang;
             }
 

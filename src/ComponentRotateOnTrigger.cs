@@ -22,7 +22,7 @@ namespace ExcruciatingGuitarVoyage
         /// <summary>
         /// Default turn of 90 degrees, used when no "rotation" node is given.
         /// </summary>
-        float m_targetAngle2 = 90.0f;
+        float m_rotationStep = 90.0f;
         bool m_clockwise = true;
 
         // We store the position component so we can resend a message to the root object with the new rotation.
@@ -64,13 +64,13 @@ namespace ExcruciatingGuitarVoyage
             if (node.getNode("rotation") != null)
             {
                 // Read the rotation amount in degrees; a negative amount rotates counter-clockwise
-                m_targetAngle2 = node.getNode("rotation").getValueI();
+                m_rotationStep = node.getNode("rotation").getValueI();
 
                 // A negative amount is stored as its magnitude with m_clockwise cleared, so
                 // m_angle and m_targetAngle only ever grow.
-                if (m_targetAngle2 < 0)
+                if (m_rotationStep < 0)
                 {
-                    m_targetAngle2 *= -1;
+                    m_rotationStep *= -1;
                     m_clockwise = false;
                 }
             }
@@ -98,7 +98,7 @@ namespace ExcruciatingGuitarVoyage
             if ( msg is MessageTrigger )
             {
                 // Rotate by the configured amount
-                m_targetAngle += m_targetAngle2;
+                m_targetAngle += m_rotationStep;
 
                 // Don't forget to mark as triggered
                 m_triggered = true;

@@ -51,8 +51,8 @@ namespace ExcruciatingGuitarVoyage
                     MessageContact mcontact = (MessageContact)msg;
                     GameObject o = (GameObject)mcontact.getOther();
                     // Objects without "run_scripts" default to 0 and are ignored.
-                    int a = o.getValue("run_scripts", 0);
-                    if (a==1)
+                    int runScripts = o.getValue("run_scripts", 0);
+                    if (runScripts==1)
                     {
                         if (!m_once || !m_done)
                         {
@@ -69,8 +69,8 @@ namespace ExcruciatingGuitarVoyage
             {
             MessageUncontact mcontact = (MessageUncontact)msg;
                 GameObject o = (GameObject)mcontact.getOther();
-                int a = o.getValue("run_scripts", 0);
-                if (a==1)
+                int runScripts = o.getValue("run_scripts", 0);
+                if (runScripts==1)
                 {
                     m_touched = false;
                 }
