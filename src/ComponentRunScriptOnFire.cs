@@ -14,7 +14,7 @@ namespace ExcruciatingGuitarVoyage
         public override void componentInitialise(string name, DataNode node, GameResource gameResource, GameObjectManager objectManager, GameObject gameObject)
         {
             m_scriptActivate = node.getNode("script_activate").getValue();
-            // Read here but not used by the code shown.
+            // Read here but never used.
             m_scriptDeactivate = node.getNode("script_deactivate").getValue();
         }
 
