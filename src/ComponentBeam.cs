@@ -206,7 +206,7 @@ namespace ExcruciatingGuitarVoyage
                 // Each frame the angle moves a fraction dt of the remaining gap. The fraction is
                 // capped at 1, so it never overshoots. For example, a gap of 1 rad at dt 0.016
                 // closes by 0.016 rad.
-                m_angle += smoothTarget * (float)MathHelper.Min(dt*1.0f, 1.0f);
+                m_angle += smoothTarget * MathHelper.Min(dt*1.0f, 1.0f);
 
 
                 m_colorComp.setColor(bsTarget.m_col);

@@ -89,7 +89,7 @@ namespace ExcruciatingGuitarVoyage
                     // land on it.
                     float gap = diff.Length();
                     diff.Normalize();
-                    Vector3 projected = diff * (float)System.Math.Min(dt * m_speed, 1.0f);
+                    Vector3 projected = diff * System.Math.Min(dt * m_speed, 1.0f);
                     if (projected.Length() > gap)
                     {
                         diff *= gap / projected.Length();
@@ -97,7 +97,7 @@ namespace ExcruciatingGuitarVoyage
                 }
                 // The step fraction is capped at 1 so a long frame cannot overshoot. Speed 4 with
                 // dt 0.1 closes 40% of the gap.
-                origPos += diff * (float)System.Math.Min(dt * m_speed, 1.0f);
+                origPos += diff * System.Math.Min(dt * m_speed, 1.0f);
 
                 diff = maxXY - minXY;
                 // The Y extent is scaled by 1280/720 to match the screen. A box 10 wide and 9 high
@@ -107,7 +107,7 @@ namespace ExcruciatingGuitarVoyage
                 targetZoom = MathHelper.Max(m_minZoom, targetZoom);
                 float diffZ = targetZoom - m_zoom;
 
-                m_zoom += diffZ * (float)System.Math.Min(dt * m_speed, 1.0f);
+                m_zoom += diffZ * System.Math.Min(dt * m_speed, 1.0f);
                 origPos.Z = -m_zoom;
 
                 getGameResource().getRenderScene().getCamera().m_pos = origPos;

@@ -154,7 +154,7 @@ namespace ExcruciatingGuitarVoyage
                 // Arguments to Atan2 are X then Y, giving the angle from the vertical axis, scaled
                 // by 0.3 to a mild tilt. For example, pure sideways motion gives pi/2 * 0.3, about
                 // 0.47 rad. The tilt eases toward that target by a dt fraction each update.
-                float angleTarg = (float)Math.Atan2((float)vel.X, (float)vel.Y) * 0.3f;
+                float angleTarg = (float)Math.Atan2(vel.X, vel.Y) * 0.3f;
                 m_angle += (angleTarg - m_angle) * dt;
 
                 if (!m_shouldCrash)

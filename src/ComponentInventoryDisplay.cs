@@ -70,8 +70,7 @@ namespace ExcruciatingGuitarVoyage
         {
             // Recounted each frame. Null entries are skipped, so only held items count.
             m_numGot = 0;
-            List<InventoryItem> invCurr = getGameResource().getInventory().getList();
-            List<InventoryItem> invList = invCurr;
+            List<InventoryItem> invList = getGameResource().getInventory().getList();
             foreach (InventoryItem ii in invList)
             {
                 if (ii == null)

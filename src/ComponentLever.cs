@@ -70,7 +70,7 @@ namespace ExcruciatingGuitarVoyage
                 }
                 m_on = true;
                 MessageActionPress mpress = (MessageActionPress)msg;
-                GameObject u = (GameObject)mpress.getUser();
+                GameObject u = mpress.getUser();
                 u.sendMessage(new MessageRemoveAction(getRootObject(),"Use lever",null));
             }
             if (msg is MessageUntrigger)

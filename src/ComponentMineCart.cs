@@ -135,7 +135,7 @@ namespace ExcruciatingGuitarVoyage
             if (msg is MessageActionPress && m_enabled)
             {
                 MessageActionPress msgAction = (MessageActionPress)msg;
-                GameObject other = (GameObject)msgAction.getUser();
+                GameObject other = msgAction.getUser();
 
                 other.sendMessage(new MessageRemoveAction(getRootObject(), "Use cart", null));
                 transport(other.getTagName());

@@ -90,13 +90,13 @@ namespace ExcruciatingGuitarVoyage
             while (enumerator.MoveNext())
             {
                 Vector3 curr = enumerator.Current;
-                lt.drawLine(lastX, lastY, curr.X, curr.Y, 12, color);
+                lt.drawLine(lastX, lastY, curr.X, curr.Y, LineShape.s_lineThickness, color);
                 lastX = curr.X;
                 lastY = curr.Y;
             }
 
             // This closing segment is drawn even for one point, giving a zero-length line.
-            lt.drawLine(lastX, lastY, startX, startY, 12, color);
+            lt.drawLine(lastX, lastY, startX, startY, LineShape.s_lineThickness, color);
         }
 
         public override void componentInitialise(string name, DataNode node, GameResource gameResource, GameObjectManager objectManager, GameObject gameObject)

@@ -159,7 +159,6 @@ namespace ExcruciatingGuitarVoyage
 
 		public void update(float dt)
 		{
-			float partDt = dt;
 
 			// Update all the particles
 			for (int i = 0; i < s_maxVisible; i++)
@@ -167,7 +166,7 @@ namespace ExcruciatingGuitarVoyage
 				if (m_particles[i].isAlive())
 				{
 					// Update particle
-					m_particles[i].update(partDt);
+					m_particles[i].update(dt);
 
 					// Check for death
 					if (m_particles[i].getLife() < 0.0f)

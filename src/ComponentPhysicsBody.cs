@@ -239,7 +239,7 @@ namespace ExcruciatingGuitarVoyage
             m_maskBits = (mask==null ? (ushort)0xffff : (ushort)mask.getValueI());
 
             DataNode group = node.getNode("group");
-            m_groupIndex = (group!=null ? (int)group.getValueI() : 0);
+            m_groupIndex = (group!=null ? group.getValueI() : 0);
 
             DataNode ignorePush = node.getNode("ignore_push");
             m_ignorePush = ignorePush!=null && ignorePush.getValueB();
@@ -293,8 +293,7 @@ namespace ExcruciatingGuitarVoyage
                 // Orientation is taken from where the matrix sends the X axis, measured with
                 // Atan2.
                 Vector3 forward = Vector3.Transform(new Vector3(1,0,0),m_position.getMatrix());
-                float ang = (float)Math.Atan2(forward.Y, forward.X);
-                bd.angle = ang;
+                bd.angle = (float)Math.Atan2(forward.Y, forward.X);
             }
 
             bd.bullet = m_bullet;

@@ -26,12 +26,12 @@ namespace ExcruciatingGuitarVoyage
             
             float x =0,y=0,z = 0;
             float rx = 0, ry = 0, rz = 0;
-            if (node.getNode("x") != null) { x = (float)node.getNode("x").getValueF(); }
-            if (node.getNode("y") != null) { y = (float)node.getNode("y").getValueF(); }
-            if (node.getNode("z") != null) { z = (float)node.getNode("z").getValueF(); }
-            if (node.getNode("rx") != null) { rx = (float)node.getNode("rx").getValueF(); }
-            if (node.getNode("ry") != null) { ry = (float)node.getNode("ry").getValueF(); }
-            if (node.getNode("rz") != null) { rz = (float)node.getNode("rz").getValueF(); }
+            if (node.getNode("x") != null) { x = node.getNode("x").getValueF(); }
+            if (node.getNode("y") != null) { y = node.getNode("y").getValueF(); }
+            if (node.getNode("z") != null) { z = node.getNode("z").getValueF(); }
+            if (node.getNode("rx") != null) { rx = node.getNode("rx").getValueF(); }
+            if (node.getNode("ry") != null) { ry = node.getNode("ry").getValueF(); }
+            if (node.getNode("rz") != null) { rz = node.getNode("rz").getValueF(); }
             // Current and base start equal, so a reset before any move sends the object back to
             // where it was loaded.
             m_basePosition = m_position= new Vector3(x,y,z);
@@ -98,7 +98,7 @@ namespace ExcruciatingGuitarVoyage
                 // of 90 degrees gives about pi/2, which the teleport handler rebuilds as a Z
                 // rotation.
                 Vector2 nv = Vector2.Transform(new Vector2(1.0f, 0.0f), m_baseRotation);
-                float angle = (float)Math.Atan2((float)nv.Y, (float)nv.X);
+                float angle = (float)Math.Atan2(nv.Y, nv.X);
                 MessageTeleport teleport = new MessageTeleport(m_basePosition, angle);
                 // Sent to the root object, so every component on it, this one included, takes the
                 // base position.

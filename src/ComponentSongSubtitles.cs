@@ -112,17 +112,17 @@ namespace ExcruciatingGuitarVoyage
                     // only in the last 0.5 s.
                     if(m_wordTimings[m_index].Y < 0.5f)
                     {
-                        scale = (float)MathHelper.Clamp(m_progress/m_wordTimings[m_index].Y, 0 ,1);
+                        scale = MathHelper.Clamp(m_progress/m_wordTimings[m_index].Y, 0 ,1);
                     }
                     else
                     {
-                         float m = (float)MathHelper.Clamp((m_progress-(m_wordTimings[m_index].Y - 0.5f) ), 0 ,1);
+                         float m = MathHelper.Clamp((m_progress-(m_wordTimings[m_index].Y - 0.5f) ), 0 ,1);
                         scale = m/0.5f;
                     }
                 }                
                 else if(m_progress < 0)
                 {
-                    float m = (float)MathHelper.Clamp( m_progress-(m_wordTimings[m_index].Y - 0.5f), 0 ,1);
+                    float m = MathHelper.Clamp( m_progress-(m_wordTimings[m_index].Y - 0.5f), 0 ,1);
                     scale = m/0.5f;
                 }
             
@@ -159,11 +159,11 @@ namespace ExcruciatingGuitarVoyage
             {
                 // The line slides 30 pixels into place while fading in and slides the opposite way
                 // as it fades out.
-                fadeOffs = new Vector2( 0, (-30.0f*(float)m_fade)+30.0f );            
+                fadeOffs = new Vector2( 0, (-30.0f*m_fade)+30.0f );            
             }
             else
             {
-                fadeOffs = new Vector2( 0, (30.0f*(float)m_fade)-30.0f );
+                fadeOffs = new Vector2( 0, (30.0f*m_fade)-30.0f );
             }
             
             m_gameResource.renderIconTex( m_tex, (m_ballPos + new Vector2(m_startX-20, -22) + fadeOffs), new Vector2(30, 36), new Color( 1.0f, 1.0f, 1.0f, m_fade ) );
