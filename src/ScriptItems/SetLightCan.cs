@@ -26,9 +26,9 @@ namespace ExcruciatingGuitarVoyage.ScriptItems
         {
             GameObject go = m_gameResource.getGameObjectManager().getObjectByTagName(m_target);
             // The tagged object needs a light_can component for this step to work.
-            ComponentLightCan glt = (ComponentLightCan)go.getComponent("light_can");
+            ComponentLightCan lightCan = (ComponentLightCan)go.getComponent("light_can");
             
-            glt.setLight(m_angle, m_on, m_color);
+            lightCan.setLight(m_angle, m_on, m_color);
         }        
     }
 }
