@@ -7,13 +7,13 @@ using Microsoft.Xna.Framework.Graphics;
 /* Script commands to help scripts make jumps backwards or forwards, WITHOUT loading another line of script */
 namespace ExcruciatingGuitarVoyage.ScriptItems
 {
-    //script: { jumptag{ tag= myOtherTag } }
+    //script: { jump_tag{ tag= myOtherTag } }
     //script: { wait { time=1.0 } }
-    //script: { print { value=I will say this second } }
-    //script: { jumpto{ tag= myScriptTag } }
+    //script: { debug { value=I will say this second } }
+    //script: { jump_to{ tag= myScriptTag } }
     //script: { wait { time=1.0 } }
-    //script: { print { value=I will never ever say this } } 
-    //script: { print { value=I will say this first } tag=myScriptTag} 
+    //script: { debug { value=I will never ever say this } } 
+    //script: { debug { value=I will say this first } tag=myScriptTag} 
     //script: { wait { time=1.0 } }
 
     class JumpTag : IScriptItem

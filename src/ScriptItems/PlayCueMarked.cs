@@ -4,8 +4,8 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
 
-//script : playcue { cue = myCueName, tag = myCueTag }
-//script : stopcue { tag = myCueTag }
+//script : play_cue_marked { cue = myCueName, tag = myCueTag }
+//script : stop_cue_marked { tag = myCueTag }
 
 namespace ExcruciatingGuitarVoyage.ScriptItems
 {
