@@ -8,14 +8,14 @@ namespace ExcruciatingGuitarVoyage
     class Action
     {
         public GameObject m_obj;
-        public String m_str;
+        public String m_description;
         public String m_key;
         public String m_name;
 
-        public Action(GameObject o, String s, String key, String name)
+        public Action(GameObject o, String description, String key, String name)
         {
             m_obj = o;
-            m_str = s;
+            m_description = description;
             m_key = key;
             m_name = name;
         }

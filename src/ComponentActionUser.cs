@@ -166,7 +166,7 @@ namespace ExcruciatingGuitarVoyage
             {
                 // The control label comes from the action's slot, e.g. i = 2 gives the label for
                 // eActionUse3.
-                string name = ControlInfo.m_controlText[Control.eActionUse1 + i] + ": " + a.m_str;
+                string name = ControlInfo.m_controlText[Control.eActionUse1 + i] + ": " + a.m_description;
                 bool draw = true;
                 if (name.Contains("[[INVENTORY]]"))
                 {

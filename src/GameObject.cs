@@ -180,38 +180,38 @@ namespace ExcruciatingGuitarVoyage
 		}
 
 
-		public float getValue( string value, float def )
+		public float getValue( string key, float def )
 		{
 			//returns def if the variable doesn't exist in the map
 			float theValue = def;
-			if ( !m_floatMap.TryGetValue( value, out theValue ) )
+			if ( !m_floatMap.TryGetValue( key, out theValue ) )
 			{
 				theValue = def;
 			}
 			return theValue;
 		}
 		
-		public int getValue( string value, int def )
+		public int getValue( string key, int def )
 		{
 			//returns def if the variable doesn't exist in the map
 			int theValue = def;
-			if ( !m_intMap.TryGetValue( value, out theValue ) )
+			if ( !m_intMap.TryGetValue( key, out theValue ) )
 			{
 				theValue = def;
 			}
 			return theValue;
 		}
 
-		public void setValue( string value, int val )
+		public void setValue( string key, int val )
 		{
-			m_intMap[value] = val;
+			m_intMap[key] = val;
 		}
 
-		public string getStringValue( string value, string def )
+		public string getStringValue( string key, string def )
 		{
 			//returns def if the variable doesn't exist in the map
 			string theValue = def;
-			if ( !m_stringMap.TryGetValue( value, out theValue ) )
+			if ( !m_stringMap.TryGetValue( key, out theValue ) )
 			{
 				theValue = def;
 			}

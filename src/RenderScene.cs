@@ -20,15 +20,15 @@ namespace ExcruciatingGuitarVoyage
         public static class eRenderFont { public const int eDefault = 0; }
         public static int s_maxCameras = 3;
         private List<RenderPass> m_renderList = new List<RenderPass>();
-        private Camera[] c = new Camera[s_maxCameras];
+        private Camera[] m_cameras = new Camera[s_maxCameras];
         Mutex m_mutex = new Mutex();
         Mutex m_mutexPos = new Mutex();
         private Viewport m_viewport;
         /// <summary>
         /// Copies of the cameras taken at the start of a frame, so every pass in that frame draws
-        /// from the same camera values even if c changes meanwhile.
+        /// from the same camera values even if m_cameras changes meanwhile.
         /// </summary>
-        private Camera[] cc = new Camera[RenderScene.s_maxCameras];
+        private Camera[] m_frameCameras = new Camera[RenderScene.s_maxCameras];
         public int m_currentPass = 0;
         private GameResource m_gameResource;
         private List<ComponentPosition> m_posComp = new List<ComponentPosition>();
@@ -43,13 +43,13 @@ namespace ExcruciatingGuitarVoyage
             m_renderList.Add(new RenderPass("fg2", 0));
             m_renderList.Add(new RenderPass("light", 0));
             m_renderList.Add(new RenderPass("overlay", 1));
-            c[0] = new Camera();
-            c[1] = new Camera();
-            c[1].m_pos = new Vector3(0, 0, -2.0f);
-            c[1].m_lookAt = new Vector3(0, 0, 0);
+            m_cameras[0] = new Camera();
+            m_cameras[1] = new Camera();
+            m_cameras[1].m_pos = new Vector3(0, 0, -2.0f);
+            m_cameras[1].m_lookAt = new Vector3(0, 0, 0);
 
-            cc[0] = new Camera();
-            cc[1] = new Camera();
+            m_frameCameras[0] = new Camera();
+            m_frameCameras[1] = new Camera();
 
             m_viewport = gd.Viewport;
             m_viewport.Width = 1280;
@@ -124,15 +124,15 @@ namespace ExcruciatingGuitarVoyage
         {
             if (start == 0)
             {
-                cc[0].m_fov = c[0].m_fov;
-                cc[0].m_lookAt = c[0].m_lookAt;
-                cc[0].m_pos = c[0].m_pos;
-                cc[0].m_up = c[0].m_up;
+                m_frameCameras[0].m_fov = m_cameras[0].m_fov;
+                m_frameCameras[0].m_lookAt = m_cameras[0].m_lookAt;
+                m_frameCameras[0].m_pos = m_cameras[0].m_pos;
+                m_frameCameras[0].m_up = m_cameras[0].m_up;
 
-                cc[1].m_fov = c[1].m_fov;
-                cc[1].m_lookAt = c[1].m_lookAt;
-                cc[1].m_pos = c[1].m_pos;
-                cc[1].m_up = c[1].m_up;
+                m_frameCameras[1].m_fov = m_cameras[1].m_fov;
+                m_frameCameras[1].m_lookAt = m_cameras[1].m_lookAt;
+                m_frameCameras[1].m_pos = m_cameras[1].m_pos;
+                m_frameCameras[1].m_up = m_cameras[1].m_up;
 
                 m_mutexPos.WaitOne();
 
@@ -151,7 +151,7 @@ namespace ExcruciatingGuitarVoyage
             m_mutex.WaitOne();
             for (int i = start; i <= end; i++)
             {
-                RenderPass render = m_renderList[i];
+                RenderPass pass = m_renderList[i];
                 m_currentPass = i;
                 
                 m_gameResource.getPostProcess().preFrame(i);
@@ -205,9 +205,9 @@ namespace ExcruciatingGuitarVoyage
                     m_gameResource.getSpriteBatch().Begin(SpriteBlendMode.AlphaBlend);
                 }
 
-                foreach (IGameRenderable r in render.m_renderList)
+                foreach (IGameRenderable r in pass.m_renderList)
                 {
-                    r.render(cc[render.m_cameraIndex]);
+                    r.render(m_frameCameras[pass.m_cameraIndex]);
                 } 
 
                 if (i == 6)
@@ -219,7 +219,7 @@ namespace ExcruciatingGuitarVoyage
 
                 // Lines queued during the pass draw after the sprite batch ends, using the same
                 // camera as the pass.
-                m_gameResource.getLineTool().render(cc[render.m_cameraIndex]);
+                m_gameResource.getLineTool().render(m_frameCameras[pass.m_cameraIndex]);
 
                 m_gameResource.getPostProcess().postFrame(i);
             }
@@ -229,7 +229,7 @@ namespace ExcruciatingGuitarVoyage
 
         public Camera getCamera()
         {
-            return c[0];
+            return m_cameras[0];
         }
 
         public Viewport getViewport()

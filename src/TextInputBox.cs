@@ -108,11 +108,11 @@ namespace ExcruciatingGuitarVoyage
         }
         public void render()
         {
-            string later="";
+            string cursor="";
             Color clr = Color.White;
             // The cursor blinks, showing in the second half of each 500 ms step, and only while
             // the box is selected.
-            if (DateTime.UtcNow.Millisecond % 500 > 250&&isSelected()) { later="_"; }
+            if (DateTime.UtcNow.Millisecond % 500 > 250&&isSelected()) { cursor="_"; }
             if (!isSelected()) { clr = Color.Gray; }
             if (m_savedPassword)
             {
@@ -121,16 +121,16 @@ namespace ExcruciatingGuitarVoyage
             else if(m_password)
             {
                 // Shows one asterisk per character so the length is visible but the text is not.
-                string out_="";
-                while(out_.Length < m_text.Length)
+                string masked="";
+                while(masked.Length < m_text.Length)
                 {
-                    out_+="*";
+                    masked+="*";
                 }
-                m_resource.renderText(0,m_prefix + ": " +out_ + later,m_pos,clr,false);
+                m_resource.renderText(0,m_prefix + ": " +masked + cursor,m_pos,clr,false);
             }
             else
             {
-                m_resource.renderText(0, m_prefix + ": " + m_text + later, m_pos, clr, false);
+                m_resource.renderText(0, m_prefix + ": " + m_text + cursor, m_pos, clr, false);
             }
         }
         public string getText()

@@ -75,9 +75,9 @@ namespace ExcruciatingGuitarVoyage
         /// </summary>
         public void render(Matrix transform, Camera c, Color col)
         {
-            foreach (AnimateShape key in m_shapes.Values)
+            foreach (AnimateShape shape in m_shapes.Values)
             {
-                key.m_shape.render(key.m_transform * transform, c, col);
+                shape.m_shape.render(shape.m_transform * transform, c, col);
             }
         }
 
@@ -93,9 +93,9 @@ namespace ExcruciatingGuitarVoyage
         {
             Vector3 corner = Vector3.Zero;
             int count = 0;
-            foreach (AnimateShape key in m_shapes.Values)
+            foreach (AnimateShape shape in m_shapes.Values)
             {
-                Vector3 sample = key.getCorner(whichCorner);
+                Vector3 sample = shape.getCorner(whichCorner);
 
                 // The first sample seeds the result so the bound is not pulled toward zero.
                 if (count == 0)

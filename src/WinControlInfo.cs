@@ -67,7 +67,7 @@ namespace ExcruciatingGuitarVoyage
 
         public override bool isPressedInternal(Control control) 
         {
-            bool equals = false;
+            bool pressed = false;
             KeyboardState kbs = m_kbs;
 
             // Keys.Subtract means "no key assigned". Controls not listed in the switch keep it and
@@ -120,16 +120,16 @@ namespace ExcruciatingGuitarVoyage
             if (key != Keys.Subtract &&
                 kbs.IsKeyDown(key))
             {
-                equals = true;
+                pressed = true;
             }
             else if (kbs.IsKeyDown(altKey) &&
                      altKey != Keys.Subtract)
             {
-                equals = true;
+                pressed = true;
             }
 
 
-            return equals;
+            return pressed;
         }
     }
 }

@@ -67,20 +67,20 @@ namespace Box2D.XNA.Contributions.Utilities.ConvexDecomposition
             // Solves the barycentric weights u along edge c and v along edge b from dot products.
             // For triangle (0,0),(1,0),(0,1) and point (0.25,0.25), u = v = 0.25, so the point is
             // inside.
-            float det = cx*cx + cy*cy;
+            float dotCC = cx*cx + cy*cy;
 
-            float dot = cx*bx + cy*by;
+            float dotCB = cx*bx + cy*by;
 
-            float ddet = cx*ax + cy*ay;
+            float dotCA = cx*ax + cy*ay;
 
-            float ad = bx*bx + by*by;
-            float bd = bx*ax + by*ay;
+            float dotBB = bx*bx + by*by;
+            float dotBA = bx*ax + by*ay;
 
             // The denominator is zero when the vertices are collinear.
-            float oneOverDenom = 1.0f/(det*ad - dot*dot);
+            float oneOverDenom = 1.0f/(dotCC*dotBB - dotCB*dotCB);
 
-            u = (ad*ddet - dot*bd)*oneOverDenom;
-            v = (det*bd - dot*ddet)*oneOverDenom;
+            u = (dotBB*dotCA - dotCB*dotBA)*oneOverDenom;
+            v = (dotCC*dotBA - dotCB*dotCA)*oneOverDenom;
 
             if ((u >= 0) && (v >= 0) && ((u + v) <= 1))
                 return true;
