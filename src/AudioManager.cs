@@ -58,8 +58,7 @@ namespace ExcruciatingGuitarVoyage
             // Music is ducked to 0.8 while any dialogue is queued in the talkable main slot.
             if (ComponentTalkable.m_mainSlotQueue.Count == 0)
             {
-                AudioCategory category = m_engine.GetCategory("Music");
-                category.SetVolume(1.0f);
+                m_engine.GetCategory("Music").SetVolume(1.0f);
             }
             else
             {

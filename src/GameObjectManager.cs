@@ -50,9 +50,7 @@ namespace ExcruciatingGuitarVoyage
 
             DataNode node = new DataNode(doc.DocumentElement);
 
-            GameObject obj = addObject(node);
-            
-            return obj;
+            return addObject(node);
         }
 
         public GameObject addObject(DataNode node)

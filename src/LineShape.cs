@@ -140,14 +140,12 @@ namespace ExcruciatingGuitarVoyage
             Matrix projection = Matrix.CreatePerspectiveFieldOfView(
                 MathHelper.ToRadians(c.m_fov), viewport.AspectRatio, 1, 2000);
 
-            Vector3 result = viewport.Project(m_namedPoints[point], projection, view, transform);
-            return result;
+            return viewport.Project(m_namedPoints[point], projection, view, transform);
         }
 
         public Vector3 getNamedPoint(string point)
         {
-            Vector3 result = m_namedPoints[point];
-            return result;
+            return m_namedPoints[point];
         }
 
         /// <summary>

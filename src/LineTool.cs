@@ -86,7 +86,7 @@ namespace ExcruciatingGuitarVoyage
                     indices[++i] = index;
                 }
                 index++;
-                if (++quadIndex == 8)
+                if (++quadIndex == s_lineVertexCount)
                 {
                     quadIndex = 0;
                 }

@@ -135,7 +135,7 @@ namespace ExcruciatingGuitarVoyage
 
             // The stick accumulates into m_movement, and a step happens at ±1. At full deflection
             // that is 1/16 s. The Y axis is negated so pushing up moves up the list.
-            m_movement = m_movement + (-pcontrol.getStickStatus( 0 ).Y*(float)dt*16);
+            m_movement = m_movement + (-pcontrol.getStickStatus( 0 ).Y*dt*16);
             push |= pcontrol.pressedThisFrame( Control.eActionJump ) || pcontrol.pressedThisFrame( Control.eStart );
 
             if( pcontrol.pressedThisFrame( Control.eActionBack ) )

@@ -213,7 +213,7 @@ namespace ExcruciatingGuitarVoyage
             // The picture is letterboxed to 16:9 across the full viewport width. For a 1280x1024
             // viewport, h = 720 and yOff = (1024 - 720) / 2 = 152.
             h = w * (9.0f / 16.0f);
-            yOff = (float)(m_gameResource.getGraphicsDevice().Viewport.Height - h) / 2.0f;
+            yOff = (m_gameResource.getGraphicsDevice().Viewport.Height - h) / 2.0f;
 
             // Every channel, alpha included, is scaled by the fade. With m_fade = 0.5 and white,
             // the tint is (127, 127, 127, 127).
@@ -336,7 +336,7 @@ namespace ExcruciatingGuitarVoyage
             Viewport vp = m_gameResource.getGraphicsDevice().Viewport;
             w = vp.Width;
             h = w * (9.0f / 16.0f);
-            yOff = (float)(m_gameResource.getGraphicsDevice().Viewport.Height - h) / 2.0f;
+            yOff = (m_gameResource.getGraphicsDevice().Viewport.Height - h) / 2.0f;
 
             if (doneLayers[0])
             {
@@ -345,7 +345,7 @@ namespace ExcruciatingGuitarVoyage
                 // used for h, and the source rectangle is fixed to the 1280x720 size of the render
                 // targets.
                 m_gameResource.getSpriteBatch().Draw(m_sky.GetTexture(), new Rectangle(0, (int)yOff, m_gameResource.getGraphicsDevice().PresentationParameters.BackBufferWidth,
-                    (int)h), new Rectangle(0, 0, 1280, 720), col);
+                    (int)h), new Rectangle(0, 0, m_width, m_height), col);
                 m_gameResource.getSpriteBatch().End();
             }
             if (doneLayers[5])
@@ -363,7 +363,7 @@ namespace ExcruciatingGuitarVoyage
                 m_gameResource.getGraphicsDevice().RenderState.SourceBlend = Blend.Zero;
                 m_gameResource.getGraphicsDevice().RenderState.DestinationBlend = Blend.SourceColor;
                 m_gameResource.getSpriteBatch().Draw(m_light.GetTexture(), new Rectangle(0, (int)yOff, m_gameResource.getGraphicsDevice().PresentationParameters.BackBufferWidth,
-                    (int)h), new Rectangle(0, 0, 1280, 720),
+                    (int)h), new Rectangle(0, 0, m_width, m_height),
                     new Color((byte)255, (byte)255, (byte)255, (byte)255));
                 m_gameResource.getSpriteBatch().End();
                 m_gameResource.getGraphicsDevice().RenderState.SourceBlend = bs;
@@ -375,14 +375,14 @@ namespace ExcruciatingGuitarVoyage
                 // The sky is drawn a second time at alpha 64, adding back about a quarter of the
                 // unlit sky on top of the multiplied result.
                 m_gameResource.getSpriteBatch().Draw(m_sky.GetTexture(), new Rectangle(0, (int)yOff, m_gameResource.getGraphicsDevice().PresentationParameters.BackBufferWidth,
-                    (int)h), new Rectangle(0, 0, 1280, 720), new Color(col, (byte)64));
+                    (int)h), new Rectangle(0, 0, m_width, m_height), new Color(col, (byte)64));
                 m_gameResource.getSpriteBatch().End();
             }
             if (doneLayers[6])
             {
                 m_gameResource.getSpriteBatch().Begin();
                 m_gameResource.getSpriteBatch().Draw(m_overlay.GetTexture(), new Rectangle(0, (int)yOff, m_gameResource.getGraphicsDevice().PresentationParameters.BackBufferWidth,
-                    (int)h), new Rectangle(0, 0, 1280, 720), Color.White);
+                    (int)h), new Rectangle(0, 0, m_width, m_height), Color.White);
                 m_gameResource.getSpriteBatch().End();
             }
         }
@@ -403,7 +403,7 @@ namespace ExcruciatingGuitarVoyage
             Viewport vp = m_gameResource.getGraphicsDevice().Viewport;
             w = vp.Width;
             h = w * (9.0f / 16.0f);
-            yOff = (float)(m_gameResource.getGraphicsDevice().Viewport.Height - h) / 2.0f;
+            yOff = (m_gameResource.getGraphicsDevice().Viewport.Height - h) / 2.0f;
 
             if (doneLayers[0])
             {
@@ -532,15 +532,15 @@ namespace ExcruciatingGuitarVoyage
                 Color black = new Color(0, 0, 0, 128);
                 m_gameResource.getSpriteBatch().Begin();
                 m_gameResource.getSpriteBatch().Draw(m_overlay.GetTexture(), new Rectangle(2, (int)yOff, m_gameResource.getGraphicsDevice().PresentationParameters.BackBufferWidth,
-                    (int)h), new Rectangle(0, 0, 1280, 720), black);
+                    (int)h), new Rectangle(0, 0, m_width, m_height), black);
                 m_gameResource.getSpriteBatch().Draw(m_overlay.GetTexture(), new Rectangle(0, (int)yOff + 2, m_gameResource.getGraphicsDevice().PresentationParameters.BackBufferWidth,
-                    (int)h), new Rectangle(0, 0, 1280, 720), black);
+                    (int)h), new Rectangle(0, 0, m_width, m_height), black);
                 m_gameResource.getSpriteBatch().Draw(m_overlay.GetTexture(), new Rectangle(-2, (int)yOff, m_gameResource.getGraphicsDevice().PresentationParameters.BackBufferWidth,
-                    (int)h), new Rectangle(0, 0, 1280, 720), black);
+                    (int)h), new Rectangle(0, 0, m_width, m_height), black);
                 m_gameResource.getSpriteBatch().Draw(m_overlay.GetTexture(), new Rectangle(0, (int)yOff - 2, m_gameResource.getGraphicsDevice().PresentationParameters.BackBufferWidth,
-                    (int)h), new Rectangle(0, 0, 1280, 720), black);
+                    (int)h), new Rectangle(0, 0, m_width, m_height), black);
                 m_gameResource.getSpriteBatch().Draw(m_overlay.GetTexture(), new Rectangle(0, (int)yOff, m_gameResource.getGraphicsDevice().PresentationParameters.BackBufferWidth,
-                    (int)h), new Rectangle(0, 0, 1280, 720), col);
+                    (int)h), new Rectangle(0, 0, m_width, m_height), col);
                 m_gameResource.getSpriteBatch().End();
             }
         }

@@ -52,8 +52,7 @@ namespace ExcruciatingGuitarVoyage
 
         public void queueScript(string scriptName, string caller)
         {
-            Script s = new Script(scriptName, m_gameResource, caller);
-            m_toAdd.Add(s);
+            m_toAdd.Add(new Script(scriptName, m_gameResource, caller));
         }
 
         public void clear()

@@ -117,7 +117,7 @@ namespace ExcruciatingGuitarVoyage
             // active flag is checked.
             for (int i = 0; i < 4; i += 1)
             {
-                ic = (IController)pm.getPlayerController();
+                ic = pm.getPlayerController();
                 if (ic.pressedThisFrame(Control.eStart))
                 {
                     if (pm.isPlayerActive(i))

@@ -209,7 +209,7 @@ namespace ExcruciatingGuitarVoyage
                // Drawn only when both ends have Z below 1; a join with either end at Z 1 or more
                // is hidden.
                if (point1.Z < 1 && point2.Z < 1)
-                m_resource.getLineTool().drawLine(point1.X, point1.Y, point2.X, point2.Y, point1.Z, point2.Z, 12, col);
+                m_resource.getLineTool().drawLine(point1.X, point1.Y, point2.X, point2.Y, point1.Z, point2.Z, LineShape.s_lineThickness, col);
             }
         }
 
