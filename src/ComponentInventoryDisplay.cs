@@ -172,7 +172,6 @@ namespace ExcruciatingGuitarVoyage
 
             // The null at the front stands for the empty slot, drawn with m_nullIcon.
             invCurr.Insert(0, null);
-            List<InventoryItem> invList = invCurr;
 
             bool firstPlay = false;
             if (GlobalScriptVariables.getValueI("mainhub_craig_asylum_knowledge") == 0)
@@ -206,7 +205,7 @@ namespace ExcruciatingGuitarVoyage
             // Two passes. This one draws every unselected slot at 48x48. The second draws the
             // selected slot on top at 64x64, shifted by 8 so it stays centred (48 + 2*8 = 64).
             // Only the null slot and held items advance X, so both passes share slot positions.
-            foreach (InventoryItem ii in invList)
+            foreach (InventoryItem ii in invCurr)
             {
                 if (ii == null)
                 {
@@ -236,7 +235,7 @@ namespace ExcruciatingGuitarVoyage
             // Restart at the first slot so the second pass lines up with the first.
             renderPos = m_positionOffset + new Vector2(300, 100);
 
-            foreach (InventoryItem ii in invList)
+            foreach (InventoryItem ii in invCurr)
             {
                 if (ii == null)
                 {
