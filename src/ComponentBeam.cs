@@ -259,8 +259,8 @@ namespace ExcruciatingGuitarVoyage
 
         public float raycastCallback(Fixture f, Vector2 point, Vector2 normal, float fraction)
         {
-            // Box2D callback. Returning 0 stops the ray at the first non-sensor hit, and point is the
-            // hit point. Returning 1 lets the ray pass through sensors.
+            // Box2D callback. Returning 0 stops the ray at the first non-sensor hit, and point is
+            // the hit point. Returning 1 lets the ray pass through sensors.
             if (f.IsSensor() == false)
             {
                 m_rayPoint = point;
